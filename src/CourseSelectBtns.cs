@@ -1,0 +1,113 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+/// <summary>
+/// Holds the scrolling strip of course buttons and keeps the panel in step with whichever button
+/// NGUI centres.
+/// </summary>
+public class CourseSelectBtns : MonoBehaviour {
+
+	public static CourseSelectBtns instance;
+	private static readonly bool		SHOW_TRACES				= true;	
+	
+	private UICenterOnChild mCenterOnChildScipt;
+	private UIPanel mPanelScipt;
+	private GameObject mCourseBtnsDragObj;
+	private GameObject mPrevCenteredObj;
+
+	private float mPrevX;
+	private bool mIsDragging;
+	private bool mBtnsEnabled;
+
+	private void Start(){
+		instance = this;
+		mCourseBtnsDragObj = GameObject.Find("CourseBtnsDrag");
+		mCenterOnChildScipt = mCourseBtnsDragObj.GetComponent<UICenterOnChild>();
+	}
+
+	public void Init(){
+		transform.localPosition = new Vector3(0, PanelCourseLevelSelect.instance.LEVEL_ACTIVE_Y, 0);
+	}
+
+	public void AnimTo(float _animTime, float _animDelay, float _yLoc){
+		iTween.MoveTo(gameObject, iTween.Hash("y", _yLoc, "islocal", true, "time", _animTime, "delay", _animDelay, "easetype", iTween.EaseType.easeOutQuad));
+	}
+	
+	private void Update(){
+		// Acts only when the centred button changes, not on every frame it stays centred.
+		if ((mCenterOnChildScipt.centeredObject != null) && (mCenterOnChildScipt.centeredObject != mPrevCenteredObj)){
+			int mIndex = 0;
+			int mCount = PanelCourseLevelSelect.instance.mCourseBtnsToScroll.Count;
+			
+			for(mIndex = 0; mIndex < mCount; mIndex ++){
+				// Matches by name, so each scroll button must be named "CourseBtn" followed by its
+				// mBtnId.
+				if("CourseBtn" + mCenterOnChildScipt.centeredObject.GetComponent<CourseSelectBtn>().mBtnId == PanelCourseLevelSelect.instance.mCourseBtnsToScroll[mIndex].gameObject.name) {
+					PanelCourseLevelSelect.instance.AnimPanelToIndex(mIndex, true);	
+				}
+			}			
+			
+			mPrevCenteredObj = mCenterOnChildScipt.centeredObject;
+		}
+	}
+
+	/// <summary>
+	/// The strip is reset to zero first, so the move is absolute. The offset is spacing times
+	/// index, negated when moving to a higher index.
+	/// </summary>
+	public void MoveDraggablePanel(int _newIndex){
+		mCourseBtnsDragObj.transform.localPosition = Vector3.zero;
+		
+		float mX = PanelCourseLevelSelect.instance.mCourseBtnSpacing * _newIndex;
+		if(_newIndex > PanelCourseLevelSelect.instance.mCurrentPanelIndex){
+			mX *= -1;
+		}
+		
+		Vector2 mNewRelativePos = new Vector2(0, 0.5f);
+		// Reset anchors exist only for indices 0 to 2. Any other index logs a warning and keeps x
+		// at 0.
+		switch(_newIndex){
+				case(0):
+					mNewRelativePos.x = 0.165f;
+				break;
+
+				case(1):
+					mNewRelativePos.x = 0.505f;
+				break;
+
+				case(2):
+					mNewRelativePos.x = 0.846f;
+				break;
+
+				default:
+					Debug.LogWarning("BAD COURSE INDEX");
+				break;
+		}
+
+		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().relativePositionOnReset = mNewRelativePos;
+		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().MoveRelative(new Vector3(mX, mCourseBtnsDragObj.transform.localPosition.y, mCourseBtnsDragObj.transform.localPosition.z));
+		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().repositionClipping = true;
+	}
+
+	/// <summary>
+	/// Shows the badge on at most one button. The default of -1 matches no index, so it hides them
+	/// all.
+	/// </summary>
+	public void ShowHideUnlockedBadge(int _index = -1){
+		int i = 0;
+		int j = PanelCourseLevelSelect.instance.mCourseBtnsToScroll.Count;
+		for(i = 0; i < j; i++){
+			if(i == _index){
+				PanelCourseLevelSelect.instance.mCourseBtnsToScroll[i].GetComponent<CourseSelectBtn>().ShowHideLevelsBadge(true);
+			}else{
+				PanelCourseLevelSelect.instance.mCourseBtnsToScroll[i].GetComponent<CourseSelectBtn>().ShowHideLevelsBadge(false);
+			}
+		}
+	}
+
+	private static void devTrace(string _stringToTrace){
+		if(SHOW_TRACES){
+			Debug.Log(_stringToTrace);
+		}
+	}
+}
