@@ -675,7 +675,7 @@ public class SceneControllerGame : MonoBehaviour
 		mTruckBehaviour = mTruck.GetComponent<TruckBehaviour>();
 		mTruckBehaviour.Init();
 
-		mTruck.GetComponent<TruckSkinData>().UpdateSkin( GameDataController.instance.ActiveCourseIndex );
+		mTruck.GetComponent<TruckSkinData>().UpdateSkin( GameDataController.instance.SelectSkinIndex );
 	}
 
 	private void createExplodedTruck()

@@ -177,7 +177,7 @@ public class SceneControllerGarage : MonoBehaviour
 			TruckVO thisTruck = GameDataController.instance.GetTruckData(i);
 			thisTruck.skinsList = mGarageTrucks[i].GetComponent<TruckSkinData>().mSkinNames;
 			
-			TruckVO lastUnlockedTruck = GameDataController.instance.GetSavedTruckData(i);
+			UnlockedTruckVO lastUnlockedTruck = GameDataController.instance.GetSavedTruckData(i);
 			// The truck index is written into HighestUnlockedCourse, so the last unlocked truck in
 			// list order wins; with trucks 0 and 1 unlocked the value is 1. If none is unlocked it
 			// keeps its earlier value.

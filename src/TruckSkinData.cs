@@ -29,6 +29,24 @@ public class TruckSkinData : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Puts the skin at _skinIndex on every truck part; -1 keeps mCurSkinIndex.
+	/// </summary>
+	public void UpdateSkin(int _skinIndex){
+		if(_skinIndex > -1){
+			mCurSkinIndex = _skinIndex;
+		}
+
+		if(mCurSkinIndex < 0 || mCurSkinIndex > mSkins.Count - 1){
+			Debug.LogWarning("TruckSkinData / NO SKIN AT INDEX " + mCurSkinIndex);
+			return;
+		}
+
+		for(int i = 0; i < mTruckParts.Count; i++){
+			mTruckParts[i].renderer.material = mSkins[mCurSkinIndex];
+		}
+	}
+
 	// -------------------------------------------------------------------------- DEV TRACE
 	// -------------------------------------------------------------------------- DEV TRACE
 	

@@ -10,9 +10,6 @@ using System.Collections.Generic;
 [XmlRoot("UserProgressData")]
 public class UserProgressXMLSerializer {
 
-	[XmlArrayItem("UserVO")]
-	[XmlArrayItem("UnlockedLevelVO")]
-	[XmlArrayItem("UnlockedTruckVO")]
 	public UserVO UserData = new UserVO();
 
 	public List<UnlockedLevelVO> UnlockedLevels = new List<UnlockedLevelVO>();
