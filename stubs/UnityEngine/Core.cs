@@ -270,6 +270,8 @@ namespace UnityEngine
 		/// <summary>Clears every object, coroutine and registration (a fresh engine for a new run).</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in Objects())
+				if (go.transform.parent == null) DestroyNow(go);
 			sScenes.Clear(); sPrefabs.Clear(); sPrefabHandles.Clear();
 			sObjects = new List<GameObject>(); sCoroutines = new List<Coroutine>(); sDestroys.Clear();
 			sPendingLevel = null; sBuilding = null; FrameCount = 0;
@@ -454,7 +456,7 @@ namespace UnityEngine
 				if (go.transform.parent != null) go.transform.parent.mChildren.Remove(go.transform);
 				sObjects.RemoveAll(o => o.mDestroyed);
 			}
-			else
+			else if (obj is Component)
 			{
 				Component c = (Component)obj;
 				if (c is MonoBehaviour && c.mGameObject.activeInHierarchy && c.enabled) Invoke(c, "OnDisable", null, false);
@@ -462,6 +464,7 @@ namespace UnityEngine
 				c.mDestroyed = true;
 				c.mGameObject.mComponents.Remove(c);
 			}
+			else obj.mDestroyed = true;
 		}
 		static void MarkDestroyed(Transform t)
 		{

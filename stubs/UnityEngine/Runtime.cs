@@ -23,7 +23,8 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		internal static void Advance() { sDelta = FRAME * sScale; time += sDelta; unscaledTime += FRAME; }
-		internal static void Reset() { sScale = 1f; sDelta = 0; time = 0; unscaledTime = 0; }
+		// The clocks keep running across engine resets, as sound overlap windows compare against them.
+		internal static void Reset() { sScale = 1f; sDelta = 0; }
 	}
 
 	public enum KeyCode { None, A, D, Space, LeftArrow, RightArrow, UpArrow, DownArrow }
