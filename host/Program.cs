@@ -11,10 +11,12 @@ public static class Program
 	{
 		string data = Path.Combine(Directory.GetCurrentDirectory(), "playerdata");
 		bool service = false;
+		string scene = Scenes.SPLASH_SCENE;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
 			else if (args[i] == "--sponsor-service") service = true;
+			else if (args[i] == "--scene" && i + 1 < args.Length) scene = args[++i];
 		}
 		SponsorService sponsor = service ? new SponsorService() : null;
 		try
@@ -22,7 +24,7 @@ public static class Program
 			GameHost host = new GameHost(data);
 			Console.WriteLine("[host] player data in " + data);
 			Console.WriteLine("[host] " + GameHost.HELP);
-			host.Start();
+			host.Start(scene);
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{

@@ -85,18 +85,18 @@ public static class Scenes
 		GameObject hudTL = Panel("PanelCourseLevelHudTL", select);
 		Add<UserStatusHud>(hudTL);
 		Button("BackBtn", hudTL, select, "OnPrevMenuBtnHit");
-		Hud(Panel("PanelCourseLevelHudTR", select));
+		Hud(Panel("PanelCourseLevelHudTR", select), "Select");
 
 		// dock: race, paint, unlock-all, version, two status huds
 		GameObject dock = Panel("PanelDock");
 		PanelDock dockScript = Add<PanelDock>(dock);
 		Label("VersionLabel", dock);
-		dockScript.mUserStatusHudSelectMenu = Hud(Panel("UserStatusHudSelectMenu", dock)).gameObject;
+		dockScript.mUserStatusHudSelectMenu = Hud(Panel("UserStatusHudSelectMenu", dock), "Menu").gameObject;
 		dockScript.mRaceBtn = Button("RaceBtn", dock, dock, "OnRaceClick");
 		Label("RaceBtnLabel", dockScript.mRaceBtn, "RACE");
 		dockScript.mPaintBtn = Button("PaintBtn", dock, dock, "OnPaintClick");
 		Button("TempUnlockBtn", dock, dock, "OnTempUnlockClick");
-		UserStatusHud dockHud = Hud(Panel("UserStatusHudDock", dock));
+		UserStatusHud dockHud = Hud(Panel("UserStatusHudDock", dock), "Dock");
 		Add<MoneyCounter>(dockHud.mCashLabel.gameObject);
 		dockScript.mUserStatusHudDock = dockHud.gameObject;
 
@@ -140,12 +140,12 @@ public static class Scenes
 		foreach (GameObject b in toController) Wire(b, controller);
 	}
 
-	static UserStatusHud Hud(GameObject go)
+	static UserStatusHud Hud(GameObject go, string prefix)
 	{
 		UserStatusHud hud = Add<UserStatusHud>(go);
-		hud.mHeaderLabel = Label("HeaderLabel", go);
-		hud.mStarsLabel = Label("StarsLabel", go);
-		hud.mCashLabel = Label("CashLabel", go);
+		hud.mHeaderLabel = Label(prefix + "HeaderLabel", go);
+		hud.mStarsLabel = Label(prefix + "StarsLabel", go);
+		hud.mCashLabel = Label(prefix + "CashLabel", go);
 		return hud;
 	}
 
