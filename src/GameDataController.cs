@@ -126,7 +126,8 @@ public class GameDataController : MonoBehaviour
     {
         get
         {
-            return mMusicState;
+            // Read back from SoundController, which keeps the mute in PlayerPrefs across restarts.
+            return SoundController.IsMuteMusic ? 0 : 1;
         }
         set
         {
@@ -148,7 +149,7 @@ public class GameDataController : MonoBehaviour
     {
         get
         {
-            return mSFXState;
+            return SoundController.IsMuteSfx ? 0 : 1;
         }
         set
         {
