@@ -44,7 +44,7 @@ public class GameHost
 					panel.GetComponent<UIDraggablePanel>().MoveRelative(new Vector3(F(w[2]), 0, 0));
 					if (panel.GetComponent<UICenterOnChild>() != null) panel.GetComponent<UICenterOnChild>().Recenter();
 					break;
-				case "move": Find(w[1]).transform.position = new Vector3(F(w[2]), F(w[3]), F(w[4])); break;
+				case "move": Move(Find(w[1]), new Vector3(F(w[2]), F(w[3]), F(w[4]))); break;
 				case "show": Say(Describe(Find(w[1]))); break;
 				default: Say(HELP); break;
 			}
@@ -62,6 +62,20 @@ public class GameHost
 		GameObject go = GameObject.Find(name);
 		if (go == null) throw new NoObject("no active object named " + name);
 		return go;
+	}
+
+	/// <summary>
+	/// Places a body. A rig (an object with no body of its own, such as the truck) is placed by its
+	/// first body: the others keep their offsets to it, as the joints would keep them.
+	/// </summary>
+	static void Move(GameObject go, Vector3 to)
+	{
+		if (go.GetComponent<Rigidbody>() != null || go.transform.childCount == 0) { go.transform.position = to; return; }
+		System.Collections.Generic.List<Transform> bodies = new System.Collections.Generic.List<Transform>();
+		foreach (Transform child in go.transform) if (child.GetComponent<Rigidbody>() != null) bodies.Add(child);
+		if (bodies.Count == 0) { go.transform.position = to; return; }
+		Vector3 offset = to - bodies[0].position;
+		foreach (Transform body in bodies) body.position = body.position + offset;
 	}
 
 	static KeyCode Key(string name) { return (KeyCode)Enum.Parse(typeof(KeyCode), name, true); }

@@ -277,10 +277,10 @@ public static class Scenes
 
 		if (course == 0 && level == 0)
 		{
-			GameObject stop = Obj("TutorialCheckpointStop", null, 30, 5, 0);
+			GameObject stop = Obj("TutorialCheckpointStop", null, 30, 0, 0);
 			Box(stop, 0, 2, 40, 10, true);
 			Add<TutorialCheckpoint>(stop).mStopTut = true;
-			GameObject rotate = Obj("TutorialCheckpointRotate", null, 70, 5, 0);
+			GameObject rotate = Obj("TutorialCheckpointRotate", null, 70, 0, 0);
 			Box(rotate, 0, 2, 40, 10, true);
 			Add<TutorialCheckpoint>(rotate).mRotTut = true;
 		}
@@ -330,7 +330,7 @@ public static class Scenes
 
 	static Checkpoint Gate(string name, float x)
 	{
-		GameObject go = Obj(name, null, x, 5, 0);
+		GameObject go = Obj(name, null, x, 0, 0);
 		Box(go, 0, 2, 40, 10, true);
 		return Add<Checkpoint>(go);
 	}
