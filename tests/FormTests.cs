@@ -31,6 +31,7 @@ public class FormTests
 			Assert.Contains("\"Answer\":\"The trucks\"", service.Answers[0]);
 			Assert.Contains("\"Answer\":\"More levels\"", service.Answers[0]);
 			Assert.Equal(1f, Play.Get<UIPanel>("SubmitSuccess").alpha);
+			Assert.Contains("Input Form Submitted", FlurryAndroid.events);
 			Assert.Equal(15000, GameDataController.instance.UserCashBalance);
 			Assert.Equal(1, GameDataController.instance.InputFormCompleted);
 			string xml = File.ReadAllText(Path.Combine(play.Data, "rigRacinUserProgress.xml"));

@@ -71,7 +71,10 @@ public class RaceTests
 	{
 		Play play = new Play();
 		play.Start(CONST.GARAGE_SCENE, "wait 1", "click PaintBtn", "wait 1");
+		FlurryAndroid.events.Clear();
 		play.Start(CONST.LEVEL_SCENE_PREFIX + "_0_1", "wait 1");
+		Assert.Contains("Race Started with Truck_mixer", FlurryAndroid.events);
+		Assert.Contains("User is playing Level_0_1", FlurryAndroid.events);
 		Assert.Null(Play.Find("PanelCoachC"));
 		Assert.Equal("Truck_mixer_Flames", Play.Get<TruckSkinData>("Truck").mTruckParts[0].renderer.material.name);
 
@@ -109,6 +112,7 @@ public class RaceTests
 		Assert.True(Game.mFinishedTrack);
 		Assert.NotNull(Play.Find("PanelCTA"));
 		Assert.Null(Play.Find("PanelGameHUD"));
+		Assert.Contains("Finished Course Level_0_1", FlurryAndroid.events);
 		string frozen = time.text;
 		play.Run("wait 1");
 		Assert.Equal(frozen, time.text);
