@@ -185,11 +185,11 @@ public class TruckBehaviour : MonoBehaviour
 		updateWheelMaxVelocity();
 		
 		mDroppedWheelContainer = GameObject.Find ("DroppedWheelContainer");
-		// mDroppedWheel is loaded only when the container does not exist yet, so a second Init in
-		// the same scene leaves it unset.
+		// Each truck loads its own wheel prefab; the container is made once per scene and reused
+		// by the trucks respawned after it.
+		mDroppedWheel = (GameObject)Resources.Load("devObjs/DroppedWheel");
 		if (mDroppedWheelContainer == null)
 		{
-			mDroppedWheel = (GameObject)Resources.Load("devObjs/DroppedWheel");
 			mDroppedWheelContainer = new GameObject();
 			mDroppedWheelContainer.transform.position = Vector3.zero;
 			mDroppedWheelContainer.name = "DroppedWheelContainer";

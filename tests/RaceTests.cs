@@ -99,6 +99,8 @@ public class RaceTests
 		play.Run("wait " + CONST.RESET_TRUCK_DELAY);
 		Assert.False(Game.mIsExploded);
 		Assert.Equal(new Vector3(105, 4, 0), Play.Find("Chassis").transform.position);
+		play.Run("key Space", "wait 0.1", "keyup Space");
+		Assert.Equal(2, Play.Find("DroppedWheelContainer").transform.childCount);
 
 		// lying on the ground with both wheels up
 		play.Run("key RightArrow", "wait 0.2", "move WheelsF 120 20 0", "move WheelsR 120 20 0", "move Chassis 120 0 0", "wait 2.5");

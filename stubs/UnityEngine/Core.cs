@@ -405,7 +405,8 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As the engine does: the exception is logged and the frame goes on.
+				Debug.LogError(target.GetType().Name + "." + name + ": " + e.InnerException);
 			}
 			return true;
 		}
