@@ -106,11 +106,6 @@ namespace UnityEngine
 			foreach (Component c in mComponents) if (c is T && !c.mDestroyed) return (T)(object)c;
 			return default(T);
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in mComponents) if (type.IsInstanceOfType(c) && !c.mDestroyed) return c;
-			return null;
-		}
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
@@ -149,7 +144,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject.transform; } }
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public AudioSource audio { get { return mGameObject.audio; } }
 		public Renderer renderer { get { return mGameObject.renderer; } }
@@ -235,7 +229,6 @@ namespace UnityEngine
 			get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
 			set { localRotation = mParent == null ? value : mParent.rotation.inverse * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		/// <summary>Direct children only, active or not.</summary>
 		public Transform FindChild(string name) { return Find(name); }
@@ -367,7 +360,7 @@ namespace UnityEngine
 		{
 			list.AddRange(t.gameObject.mComponents.OfType<MonoBehaviour>().Where(c => !c.mDestroyed));
 			foreach (Transform c in t.mChildren.ToArray())
-				if (!c.mDestroyed && (c.gameObject.mActiveSelf || c.gameObject == t.gameObject)) CollectAll(c, list);
+				if (!c.mDestroyed && c.gameObject.mActiveSelf) CollectAll(c, list);
 		}
 
 		internal static MethodInfo Method(Type type, string name)

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { return Normalize(this); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -105,7 +104,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color cyan { get { return new Color(0, 1, 1, 1); } }
 	}
@@ -133,7 +131,7 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = Vector3.Normalize(direction); }
 	}
 
 	public struct RaycastHit
@@ -160,7 +158,6 @@ namespace UnityEngine
 	{
 		// Seeded, so that a run of commands repeats exactly.
 		static System.Random sRandom = new System.Random(1);
-		public static void InitState(int seed) { sRandom = new System.Random(seed); }
 		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
 	}

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Impulse }
+	public enum ForceMode { Force }
 
 	public class Rigidbody : Component
 	{
@@ -23,7 +23,7 @@ namespace UnityEngine
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			if (isKinematic) return;
-			velocity += force / mass * (mode == ForceMode.Force ? Time.deltaTime : 1f);
+			velocity += force / mass * Time.deltaTime;
 		}
 		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.rotation * force, mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
@@ -31,7 +31,7 @@ namespace UnityEngine
 		{
 			if (isKinematic) return;
 			angularVelocity += torque / mass * Time.deltaTime;
-			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+			if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = Vector3.Normalize(angularVelocity) * maxAngularVelocity;
 		}
 		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.rotation * torque); }
 	}
@@ -75,7 +75,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public static class Physics
@@ -141,7 +140,7 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
 		{
 			hit = new RaycastHit();
-			Vector3 d = direction.normalized;
+			Vector3 d = Vector3.Normalize(direction);
 			float best = float.MaxValue;
 			foreach (Collider c in Live())
 			{

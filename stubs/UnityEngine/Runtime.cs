@@ -17,17 +17,14 @@ namespace UnityEngine
 		static float sScale = 1f, sDelta;
 		public static float timeScale { get { return sScale; } set { sScale = value; } }
 		public static float deltaTime { get { return sDelta; } }
-		public static float fixedDeltaTime { get { return FRAME; } }
 		public static float unscaledDeltaTime { get { return FRAME; } }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		internal static void Advance() { sDelta = FRAME * sScale; time += sDelta; unscaledTime += FRAME; }
+		internal static void Advance() { sDelta = FRAME * sScale; time += sDelta; }
 		// The clocks keep running across engine resets, as sound overlap windows compare against them.
 		internal static void Reset() { sScale = 1f; sDelta = 0; }
 	}
 
-	public enum KeyCode { None, A, D, Space, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, A, D, Space, LeftArrow, RightArrow }
 
 	public static class Input
 	{
@@ -159,7 +156,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(mBytes); } }
-		public byte[] bytes { get { return mBytes; } }
 
 		public WWW(string url) { Send(new HttpRequestMessage(HttpMethod.Get, url)); }
 		public WWW(string url, byte[] postData, Hashtable headers)
