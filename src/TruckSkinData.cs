@@ -37,11 +37,6 @@ public class TruckSkinData : MonoBehaviour {
 			mCurSkinIndex = _skinIndex;
 		}
 
-		if(mCurSkinIndex < 0 || mCurSkinIndex > mSkins.Count - 1){
-			Debug.LogWarning("TruckSkinData / NO SKIN AT INDEX " + mCurSkinIndex);
-			return;
-		}
-
 		for(int i = 0; i < mTruckParts.Count; i++){
 			mTruckParts[i].renderer.material = mSkins[mCurSkinIndex];
 		}
