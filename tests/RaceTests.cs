@@ -86,9 +86,15 @@ public class RaceTests
 		play.Run("move Truck 40 4 0", "wait 0.1");
 		Assert.Equal(1, Game.mObjectivesPickedUp);
 		Assert.Equal("1/3", Play.Text("LabelInGameMessage"));
-		play.Run("move Truck 80 4 0", "wait 0.1");
+		string boostLog = play.Run("move Truck 80 4 0", "wait 1");
 		Assert.Null(Play.Find("PowerBoost0"));
 		Assert.True(Play.Get<ParticleSystem>("BoostSmoke").isPlaying);
+		Assert.Contains("PlayOneShot SFX_Nitro", boostLog);
+		// 25 steps of boost force on the chassis, then no more
+		Rigidbody chassis = Play.Get<Rigidbody>("Chassis");
+		Assert.Equal(-2490f / 30f * 25f, chassis.velocity.x, 1);
+		play.Run("wait 0.5");
+		Assert.Equal(-2490f / 30f * 25f, chassis.velocity.x, 1);
 		play.Run("move Truck 100 4 0", "wait 0.5");
 		Assert.Equal("Checkpoint1", Game.mActiveCheckpoint.name);
 

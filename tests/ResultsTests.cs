@@ -93,6 +93,21 @@ public class ResultsTests
 	}
 
 	[Fact]
+	public void LastLevelOfTheGameLeadsBackToTheGarage()
+	{
+		Play play = new Play();
+		play.Start(CONST.LEVEL_SCENE_PREFIX + "_2_2", "wait 1");
+		string log = Finish(play);
+		Assert.DoesNotContain("ERROR", log);
+		Assert.Equal("CONCRETE JUNGLE - TIME TO SAY GUNITE", Play.Text("CTALevelTitleLabel"));
+		Assert.Equal(0, Data.GetSavedTruckData(2).unlocked);
+		play.Run("click CTAContinueBtn", "wait 2");
+		Assert.Null(Play.Find("CTAQuitBtn"));
+		play.Run("click CTANextBtn", "wait 3");
+		Assert.Equal(CONST.GARAGE_SCENE, Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void ProgressSurvivesARestart()
 	{
 		Play play = new Play();
