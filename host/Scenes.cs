@@ -173,9 +173,10 @@ public static class Scenes
 	{
 		GameObject settings = Panel("PanelSettings");
 		PanelSettings s = Add<PanelSettings>(settings);
-		s.mGradient = Panel("SettingsGradient", settings);
-		s.mBGround = Panel("SettingsBGround", settings);
-		s.mCloseBtn = Button("SettingsCloseBtn", settings, settings, "OnClosePanelClick");
+		GameObject[] backdrop = Backdrop(settings, "Settings");
+		s.mGradient = backdrop[0];
+		s.mBGround = backdrop[1];
+		s.mCloseBtn = backdrop[2];
 		Button("SettingsWebBtn", settings, settings, "OnWebClick");
 
 		GameObject mid = Panel("SettingsMidGround", settings);
@@ -204,25 +205,37 @@ public static class Scenes
 
 		GameObject credits = Panel("CreditContent", settings);
 		PanelSettingsCreditContent cc = Add<PanelSettingsCreditContent>(credits);
-		cc.mDraggableContent = Panel("CreditsDrag", credits);
-		Add<UIDraggablePanel>(cc.mDraggableContent);
-		Label("CreditsLabel", cc.mDraggableContent, "CREDITS: THE TEAM");
+		cc.mDraggableContent = Scroller("CreditsDrag", credits, "CREDITS: THE TEAM");
 		s.mPanelSettingsCreditContent = cc;
+	}
+
+	/// <summary>The gradient, background and close button of an overlay panel.</summary>
+	static GameObject[] Backdrop(GameObject panel, string prefix)
+	{
+		return new[] { Panel(prefix + "Gradient", panel), Panel(prefix + "BGround", panel), Button(prefix + "CloseBtn", panel, panel, "OnClosePanelClick") };
+	}
+
+	/// <summary>A draggable content panel with a label.</summary>
+	static GameObject Scroller(string name, GameObject parent, string text)
+	{
+		GameObject drag = Panel(name, parent);
+		Add<UIDraggablePanel>(drag);
+		Label(name + "Label", drag, text);
+		return drag;
 	}
 
 	static void Info()
 	{
 		GameObject info = Panel("PanelWOCInfo");
 		PanelWOCInfo w = Add<PanelWOCInfo>(info);
-		w.mGradient = Panel("InfoGradient", info);
-		w.mBGround = Panel("InfoBGround", info);
-		w.mCloseBtn = Button("InfoCloseBtn", info, info, "OnClosePanelClick");
+		GameObject[] backdrop = Backdrop(info, "Info");
+		w.mGradient = backdrop[0];
+		w.mBGround = backdrop[1];
+		w.mCloseBtn = backdrop[2];
 		Button("InfoWebBtn", info, info, "OnWebClick");
 		GameObject content = Panel("InfoContent", info);
 		PanelWOCInfoContent c = Add<PanelWOCInfoContent>(content);
-		c.mDraggableContent = Panel("InfoDrag", content);
-		Add<UIDraggablePanel>(c.mDraggableContent);
-		Label("InfoLabel", c.mDraggableContent, "ABOUT");
+		c.mDraggableContent = Scroller("InfoDrag", content, "ABOUT");
 		w.mPanelWOCInfoContent = c;
 	}
 
@@ -230,17 +243,17 @@ public static class Scenes
 	{
 		GameObject form = Panel("PanelInputForm");
 		PanelInputForm f = Add<PanelInputForm>(form);
-		f.mGradient = Panel("FormGradient", form);
-		f.mBGround = Panel("FormBGround", form);
-		f.mCloseBtn = Button("FormCloseBtn", form, form, "OnClosePanelClick");
+		GameObject[] backdrop = Backdrop(form, "Form");
+		f.mGradient = backdrop[0];
+		f.mBGround = backdrop[1];
+		f.mCloseBtn = backdrop[2];
 		f.mStopAskingBtn = Button("StopAskingBtn", form, form, "OnStopAskingClick");
 		f.mSubmitBtn = Button("SubmitBtn", form, form, "OnSubmitClick");
 		f.mSubmitSuccess = Label("SubmitSuccess", form, "THANK YOU!", true).gameObject;
 
 		GameObject content = Panel("FormContent", form);
 		PanelInputFormContent c = Add<PanelInputFormContent>(content);
-		GameObject drag = Panel("FormDrag", content);
-		Add<UIDraggablePanel>(drag);
+		GameObject drag = Scroller("FormDrag", content, "");
 		c.mDraggableContent = drag;
 		c.mFeedbackLabel = Label("FeedbackLabel", drag);
 		c.mQuestionLabel1 = Label("QuestionLabel1", drag);
