@@ -127,6 +127,23 @@ public class RaceTests
 	}
 
 	[Fact]
+	public void ObstaclesResetWithTheTruck()
+	{
+		Play play = new Play();
+		play.Start(CONST.LEVEL_SCENE_PREFIX + "_0_2", "wait 1", "key RightArrow", "wait 0.5");
+		string log = play.Run("move Truck 53 4 0", "wait 0.2", "move Truck 93 4 0", "wait 0.2");
+		Assert.False(Play.Get<MeshRenderer>("Barrel").enabled);
+		Assert.NotNull(Play.Find("BarrelExplosion"));
+		Assert.Contains("PlayOneShot SFX_BarrierHit", log);
+		Assert.DoesNotContain("SFX_BarrierHit", play.Run("move Truck 20 4 0", "wait 0.2", "move Truck 93 4 0", "wait 0.2"));
+
+		play.Run("click BtnReset", "wait 0.2");
+		Assert.True(Play.Get<MeshRenderer>("Barrel").enabled);
+		Assert.Null(Play.Find("BarrelExplosion"));
+		Assert.Contains("PlayOneShot SFX_BarrierHit", play.Run("move Truck 93 4 0", "wait 0.2"));
+	}
+
+	[Fact]
 	public void PauseResumeRestartQuit()
 	{
 		Play play = new Play();
