@@ -41,5 +41,4 @@ public class Play
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 	public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 	public static string Text(string name) { return Get<UILabel>(name).text; }
-	public static GameDataController Data_ { get { return GameDataController.instance; } }
 }
