@@ -202,12 +202,6 @@ namespace UnityEngine
 				rotation = rot;
 			}
 		}
-		internal void SetParentLocal(Transform p)
-		{
-			if (mParent != null) mParent.mChildren.Remove(this);
-			mParent = p;
-			if (p != null) p.mChildren.Add(this);
-		}
 		public Transform root { get { return mParent == null ? this : mParent.root; } }
 		public int childCount { get { return mChildren.Count(c => !c.mDestroyed); } }
 
@@ -258,7 +252,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build) { sScenes[name] = build; }
 		public static void RegisterPrefab(string path, Func<GameObject> build) { sPrefabs[path] = build; sPrefabHandles.Remove(path); }
-		public static int FrameCount { get; private set; }
 
 		/// <summary>Clears every object, coroutine and registration (a fresh engine for a new run).</summary>
 		public static void Reset()
@@ -267,7 +260,7 @@ namespace UnityEngine
 				if (go.transform.parent == null) DestroyNow(go);
 			sScenes.Clear(); sPrefabs.Clear(); sPrefabHandles.Clear();
 			sObjects = new List<GameObject>(); sCoroutines = new List<Coroutine>(); sDestroys.Clear();
-			sPendingLevel = null; sBuilding = null; FrameCount = 0;
+			sPendingLevel = null; sBuilding = null;
 			Time.Reset(); Input.Reset(); Application.Reset();
 		}
 
@@ -493,7 +486,6 @@ namespace UnityEngine
 		/// <summary>One frame: Start, FixedUpdate and physics, Update, coroutines, destroys, level load.</summary>
 		public static void Step()
 		{
-			FrameCount++;
 			Time.Advance();
 			for (bool again = true; again; )
 			{
