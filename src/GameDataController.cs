@@ -514,7 +514,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_0_VALUE;
         // The beat time title has a {0} slot; this level uses 40.
@@ -523,7 +523,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE; 
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_0_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -533,7 +533,7 @@ public class GameDataController : MonoBehaviour
         ////////////////////////////////////////////////////////////////////////////
         //level 0_1
         mLevelVO = new LevelVO();
-		mLevelVO.id = mLevelIndex++;
+		mLevelVO.id = ++mLevelIndex;
         mLevelVO.title0 = COURSE_0_LEVEL_1_TITLE_0;
         mLevelVO.title1 = COURSE_0_LEVEL_1_TITLE_1;
         mLevelVO.cashTotalToEarn = 0;
@@ -549,7 +549,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_0_VALUE;
         mLevelObjectiveVO.count = 48;
@@ -557,7 +557,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_1_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -567,7 +567,7 @@ public class GameDataController : MonoBehaviour
         ////////////////////////////////////////////////////////////////////////////
         //level 0_2
         mLevelVO = new LevelVO();
-        mLevelVO.id = mLevelIndex++;
+        mLevelVO.id = ++mLevelIndex;
         mLevelVO.title0 = COURSE_0_LEVEL_2_TITLE_0;
         mLevelVO.title1 = COURSE_0_LEVEL_2_TITLE_1;
         mLevelVO.cashTotalToEarn = 0;
@@ -583,7 +583,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_1_VALUE;
         mLevelObjectiveVO.count = 58;
@@ -591,7 +591,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_2_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -628,7 +628,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_2_VALUE;
         mLevelObjectiveVO.count = 34;
@@ -636,7 +636,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_2_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -646,7 +646,7 @@ public class GameDataController : MonoBehaviour
         ////////////////////////////////////////////////////////////////////////////
         //level 1_1
         mLevelVO = new LevelVO();
-		mLevelVO.id = mLevelIndex++;
+		mLevelVO.id = ++mLevelIndex;
         mLevelVO.title0 = COURSE_1_LEVEL_1_TITLE_0;
         mLevelVO.title1 = COURSE_1_LEVEL_1_TITLE_1;
         mLevelVO.cashTotalToEarn = 0;
@@ -662,7 +662,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_2_VALUE;
         mLevelObjectiveVO.count = 48;
@@ -670,7 +670,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_3_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -680,7 +680,7 @@ public class GameDataController : MonoBehaviour
         ////////////////////////////////////////////////////////////////////////////
         //level 1_2
         mLevelVO = new LevelVO();
-        mLevelVO.id = mLevelIndex++;
+        mLevelVO.id = ++mLevelIndex;
         mLevelVO.title0 = COURSE_1_LEVEL_2_TITLE_0;
         mLevelVO.title1 = COURSE_1_LEVEL_2_TITLE_1;
         mLevelVO.cashTotalToEarn = 0;
@@ -696,7 +696,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_3_VALUE;
         mLevelObjectiveVO.count = 60;
@@ -704,7 +704,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_4_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -741,7 +741,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_4_VALUE;
         mLevelObjectiveVO.count = 40;
@@ -749,7 +749,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_4_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -759,7 +759,7 @@ public class GameDataController : MonoBehaviour
         ////////////////////////////////////////////////////////////////////////////
         //level 2_1
         mLevelVO = new LevelVO();
-		mLevelVO.id = mLevelIndex++;
+		mLevelVO.id = ++mLevelIndex;
         mLevelVO.title0 = COURSE_2_LEVEL_1_TITLE_0;
         mLevelVO.title1 = COURSE_2_LEVEL_1_TITLE_1;
         mLevelVO.cashTotalToEarn = 0;
@@ -775,7 +775,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_4_VALUE;
         mLevelObjectiveVO.count = 60;
@@ -783,7 +783,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_5_VALUE;
         mLevelObjectiveVO.count = -1;
@@ -793,7 +793,7 @@ public class GameDataController : MonoBehaviour
         ////////////////////////////////////////////////////////////////////////////
         //level 2_2
         mLevelVO = new LevelVO();
-        mLevelVO.id = mLevelIndex++;
+        mLevelVO.id = ++mLevelIndex;
         mLevelVO.title0 = COURSE_2_LEVEL_2_TITLE_0;
         mLevelVO.title1 = COURSE_2_LEVEL_2_TITLE_1;
         mLevelVO.cashTotalToEarn = 0;
@@ -809,7 +809,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 1
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_1_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_5_VALUE;
         mLevelObjectiveVO.count = 65;
@@ -817,7 +817,7 @@ public class GameDataController : MonoBehaviour
 
         //objective 2
         mLevelObjectiveVO = new LevelObjectiveVO();
-        mLevelObjectiveVO.id = mLevelObjectiveIndex++;
+        mLevelObjectiveVO.id = ++mLevelObjectiveIndex;
         mLevelObjectiveVO.title = OBJECTIVE_2_TITLE;
         mLevelObjectiveVO.cashValue = OBJECTIVE_LEVEL_6_VALUE;
         mLevelObjectiveVO.count = -1;

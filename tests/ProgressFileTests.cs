@@ -31,6 +31,9 @@ public class ProgressFileTests
 		Assert.Equal(1, gdc.GetSavedTruckData(0).unlocked);
 		Assert.Equal(0, gdc.GetSavedTruckData(1).unlocked);
 		Assert.Equal(new[] { 1, 1, 0, 0 }, gdc.GetSavedTruckData(0).unlockedSkins.ConvertAll(s => s.unlocked));
+		// level and objective ids follow their positions
+		Assert.Equal(new[] { 0, 1, 2 }, gdc.GetCourseData(2).mLevelVOList.ConvertAll(l => l.id));
+		Assert.Equal(new[] { 0, 1, 2 }, gdc.GetCourseData(2).mLevelVOList[1].mLevelObjectiveVOList.ConvertAll(o => o.id));
 
 		gdc.UserCashBalance = 12345;
 		gdc.SaveLevelVO(0, 1, new List<int> { 1, 0, 1 });
