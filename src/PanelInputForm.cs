@@ -132,7 +132,7 @@ public class PanelInputForm : MonoBehaviour
 	
 	public void OnSubmitClick()
 	{
-		if(!mAnimIn){return;}
+		if(!mAnimIn || mSubmitClicked){return;}
 		
 		mSubmitClicked = true;
 

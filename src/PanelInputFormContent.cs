@@ -190,7 +190,7 @@ public class PanelInputFormContent : MonoBehaviour	{
 	
 	/// <summary>
 	/// Writes each input label's text into the matching Answer field and posts the whole JSON;
-	/// fields the user never touched still hold the placeholder text.
+	/// a field the user never touched still holds the placeholder and is sent empty.
 	/// </summary>
 	public void SubmitResponse () {
 		if(mServiceResponse != null) {
@@ -200,16 +200,16 @@ public class PanelInputFormContent : MonoBehaviour	{
 				int ordinalNum = mServiceResponse["Questions"][i]["Ordinal"].AsInt;
 				if(ordinalNum == 1) {
 					// name
-					mServiceResponse["Questions"][i]["Answer"] = mNameInput.text;
+					mServiceResponse["Questions"][i]["Answer"] = mNameInput.text != DEFAULT_QUESTION_TXT ? mNameInput.text : "";
 				} else if(ordinalNum == 2) {
 					// email
-					mServiceResponse["Questions"][i]["Answer"] = mEmailInput.text;
+					mServiceResponse["Questions"][i]["Answer"] = mEmailInput.text != DEFAULT_QUESTION_TXT ? mEmailInput.text : "";
 				} else if(ordinalNum == 3) {
 					// question1
-					mServiceResponse["Questions"][i]["Answer"] = mQuestionInput1.text;
+					mServiceResponse["Questions"][i]["Answer"] = mQuestionInput1.text != DEFAULT_QUESTION_TXT ? mQuestionInput1.text : "";
 				} else if(ordinalNum == 4) {
 					// question2
-					mServiceResponse["Questions"][i]["Answer"] = mQuestionInput2.text;
+					mServiceResponse["Questions"][i]["Answer"] = mQuestionInput2.text != DEFAULT_QUESTION_TXT ? mQuestionInput2.text : "";
 				} else {
 					Debug.LogWarning("A SERVICE RESPONSE NODE DOESN'T HAVE A CORRECT CODE");
 				}

@@ -42,7 +42,8 @@ public class FormTests
 
 			play.Run("click BtnInputForm", "wait 1");
 			Assert.StartsWith("Please take a moment to send us some feedback. Your opinion", Play.Text("FeedbackLabel"));
-			play.Run("click SubmitBtn", "wait 3");
+			// a second tap during the submit fade sends nothing more
+			play.Run("click SubmitBtn", "click SubmitBtn", "wait 3");
 			Assert.Equal(2, service.Answers.Count);
 			Assert.Equal(15000, GameDataController.instance.UserCashBalance);
 		}
@@ -67,13 +68,14 @@ public class FormTests
 	}
 
 	[Fact]
-	public void UntouchedFieldsSendThePlaceholder()
+	public void UntouchedFieldsSendNoAnswer()
 	{
 		using (SponsorService service = new SponsorService())
 		{
 			Play play = ToGarage();
 			play.Run("click BtnInputForm", "wait 1", "type QuestionInput1 Fun", "click SubmitBtn", "wait 1");
-			Assert.Contains("\"Answer\":\"Tap here to enter info\"},{\"Ordinal\":2", service.Answers[0]);
+			Assert.Contains("{\"Ordinal\":1,\"Text\":\"Your name\",\"Answer\":\"\"}", service.Answers[0]);
+			Assert.DoesNotContain("Tap here", service.Answers[0]);
 			Assert.Contains("\"Answer\":\"Fun\"", service.Answers[0]);
 		}
 	}
