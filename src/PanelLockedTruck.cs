@@ -120,8 +120,9 @@ public class PanelLockedTruck : MonoBehaviour {
 		
 		Init();
 		
-		// Already fully shown: no new fade, but Init above has still refreshed the text.
-		if(mPanelBadge.GetComponent<UIPanel>().alpha == END_TWEEN_VAL) return;
+		// Already fully shown: no new fade, but Init above has still refreshed the text and the
+		// full-alpha update still runs, so an unlock message is reported complete.
+		if(mPanelBadge.GetComponent<UIPanel>().alpha == END_TWEEN_VAL) { onUpdate(END_TWEEN_VAL); return; }
 			
 		iTween.ValueTo(gameObject, iTween.Hash(
 			"from", mPanelBadge.GetComponent<UIPanel>().alpha,
@@ -255,17 +256,18 @@ public class PanelLockedTruck : MonoBehaviour {
 		
 		int truckIndex = SceneControllerGarage.instance.mSelectedTruckIndex;
 		int curSkinIndex = SceneControllerGarage.instance.mGarageTrucks[truckIndex].GetComponent<TruckSkinData>().mCurSkinIndex;
+		int editorSkinCount = SceneControllerGarage.instance.mGarageTrucks[truckIndex].GetComponent<TruckSkinData>().mSkins.Count;
 
-		// The dot count from the editor skin list wins; saved data is rewritten to that count when
+		// The selected truck's editor skin list wins; its saved data is rewritten to that count when
 		// they differ.
-		if(totalUnlockedSkinCount != truckVO.unlockedSkins.Count) {
+		if(editorSkinCount != truckVO.unlockedSkins.Count) {
 			Debug.LogWarning("SAVED TRUCK SKINS DATA DOES NOT MATCH WHATS IN THE EDITOR, UPDATING XML WITH EDITOR SKIN LIST COUNT");
-			GameDataController.instance.UpdateTruckVO(SceneControllerGarage.instance.mSelectedTruckIndex, totalUnlockedSkinCount);
+			GameDataController.instance.UpdateTruckVO(SceneControllerGarage.instance.mSelectedTruckIndex, editorSkinCount);
 		}
 
-		for (int i = 0; i < totalUnlockedSkinCount; i++) {
-			// truckVO is read before the update above, so this loop indexes its old unlockedSkins
-			// list by the dot count.
+		for (int i = 0; i < Mathf.Min(totalUnlockedSkinCount, editorSkinCount); i++) {
+			// truckVO is the saved entry resized above, and the dots were laid out for the first
+			// truck, so only the skins both have are shown.
 			if(truckVO.unlockedSkins[i].unlocked == 1) {
 				mTruckSkinDots[i].GetComponent<TruckSkinDot>().ShowDot();
 			} else {

@@ -10,8 +10,12 @@ public class GarageTests
 	public void ChooseATruck()
 	{
 		Play play = new Play();
-		play.Start("Garage", "wait 1", "click BtnSelectTruckRight", "wait 3");
+		// a truck with one paint style more than the first one
+		play.Start("Garage", "wait 1");
+		Play.Get<TruckSkinData>(CONST.TRUCK_VOLUMETRIC).mSkins.Add(new Material("Truck_volumetric_Gold"));
+		play.Run("click BtnSelectTruckRight", "wait 3");
 		SceneControllerGarage garage = SceneControllerGarage.instance;
+		Assert.Equal(5, GameDataController.instance.GetSavedTruckData(1).unlockedSkins.Count);
 		Assert.Equal(1, garage.mSelectedTruckIndex);
 		Assert.Equal(Play.Find(CONST.TRUCK_VOLUMETRIC).transform.localPosition, Play.Find("CameraRig").transform.localPosition);
 		// locked: the badge tells how to unlock it, the race button is off, the choice is not saved
