@@ -89,6 +89,8 @@ public class GameHost
 		if (panel != null) s += " alpha=" + panel.alpha.ToString("0.##", CultureInfo.InvariantCulture);
 		UIButton button = go.GetComponent<UIButton>();
 		if (button != null) s += " enabled=" + button.isEnabled;
+		ParticleSystem particles = go.GetComponent<ParticleSystem>();
+		if (particles != null) s += " playing=" + particles.isPlaying;
 		return s;
 	}
 

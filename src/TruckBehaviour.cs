@@ -205,7 +205,7 @@ public class TruckBehaviour : MonoBehaviour
 			SoundController.musicGameObject1.audio.pitch = 0.2f;
 			SoundController.musicGameObject1.audio.volume = 0.0f;
 			SoundController.playSoundID(SoundMap.SoundID.SFX_LoopTruckEngineIdle);
-			SoundController.musicGameObject1.audio.volume = 0.3f;
+			SoundController.musicGameObject2.audio.volume = 0.3f;
 		}
 	}
 	
@@ -510,6 +510,10 @@ public class TruckBehaviour : MonoBehaviour
 		mChassisRB.isKinematic = true;
 		mAutoDestruct = false;
 		mAllowBoost = false;
+		// A boost cut short by the reset ends here, as allowTruckToSlow would end it.
+		this.initBoostVars();
+		this.initSlowVars();
+		this.updateWheelMaxVelocity();
 		
 		// Axles are placed from the offsets stored at Init, relative to the new chassis position,
 		// so the suspension is not stretched on reset.
@@ -550,7 +554,9 @@ public class TruckBehaviour : MonoBehaviour
 		mPipeRSmokeIdle.Clear();
 		mPipeRSmokeActive.Clear();
 		mPipeBoostSmoke.Clear();
+		mPipeBoostSmoke.Stop();
 		mPipeBoostSmokeTrail.enabled = false;
+		mLastSmokeEmitterStatus = -1;
 	}
 	
 	

@@ -141,6 +141,12 @@ public class RaceTests
 		Assert.True(Play.Get<MeshRenderer>("Barrel").enabled);
 		Assert.Null(Play.Find("BarrelExplosion"));
 		Assert.Contains("PlayOneShot SFX_BarrierHit", play.Run("move Truck 93 4 0", "wait 0.2"));
+
+		// a reset in the middle of a boost ends it
+		play.Run("keyup RightArrow", "move Truck 80 4 0", "wait 0.1", "click BtnReset", "wait 8");
+		Assert.False(Play.Get<ParticleSystem>("BoostSmoke").isPlaying);
+		Assert.True(Play.Get<ParticleSystem>("PipeRSmokeIdle").isPlaying);
+		Assert.Equal(Play.Get<TruckBehaviour>("Truck").mSpeedMax, Play.Get<Rigidbody>("WheelsF").maxAngularVelocity);
 	}
 
 	[Fact]
