@@ -46,9 +46,9 @@ public class ExplodeAfterDelay : MonoBehaviour {
 				// The pitch is randomised to 0.3 to 1.0 just for this sound, then set back to 1
 				// for later sounds.
 				SoundController.audioGameObject.audio.pitch = Random.Range(3.0f, 10.0f) * 0.1f;
-				// Volume is the larger velocity component times 0.09, capped at 1 and made
-				// positive; for example, 5 gives 0.45.
-				SoundController.playSoundID(SoundMap.SoundID.SFX_TruckBodyCollision, Mathf.Abs(Mathf.Min(1, Mathf.Max(TruckBehaviour.instance.mChassisRB.velocity.x, TruckBehaviour.instance.mChassisRB.velocity.y) * 0.09f) ));
+				// Volume is the larger velocity component times 0.09, made positive and capped at
+				// 1; for example, 5 gives 0.45.
+				SoundController.playSoundID(SoundMap.SoundID.SFX_TruckBodyCollision, Mathf.Min(1, Mathf.Abs(Mathf.Max(TruckBehaviour.instance.mChassisRB.velocity.x, TruckBehaviour.instance.mChassisRB.velocity.y) * 0.09f) ));
 				SoundController.audioGameObject.audio.pitch = 1;
 			}else{ 
 				

@@ -30,6 +30,7 @@ public class PanelCoach : MonoBehaviour {
 								"time", CONST.GAME_MENU_TIME,
 								"onupdatetarget", gameObject,
 								"ignoretimescale", true,
+								"easetype", iTween.EaseType.linear,
 								"onupdate", "onAlphaUpdate"
 							)
 			);
@@ -37,8 +38,8 @@ public class PanelCoach : MonoBehaviour {
 		
 		private void onAlphaUpdate( float _currentValue )  {
 			gameObject.GetComponent<UIPanel>().alpha = _currentValue;
-			// Exact float compare works because iTween's final update lands on the "to" value; the
-			// panel is then deactivated.
+			// Exact float compare works because the linear ease's final update lands on the "to"
+			// value; the panel is then deactivated.
 			if(_currentValue == END_ALPHA)	{
 				gameObject.SetActive(false);
 			}

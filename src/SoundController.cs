@@ -251,7 +251,7 @@ public class SoundController
                 areSourcedVerified = false;
             }
         }
-        if (musicSource1 != null)
+        if (musicSource1 != null && musicSource2 == null)
         {//make sure that we have a musicSource2, but only create it if we have a musicSource1 for the 3d sound
             if (musicGameObject2 != null)
             {
@@ -363,7 +363,7 @@ public class SoundController
 						audioObject = (musicPlayingOnSource1) ? musicGameObject1 : musicGameObject2;
 						iTween.AudioTo(audioObject, iTween.Hash("audiosource", audioSource, "volume", 0f, "time", soundObject.DurationMusicFadeOut));
 					}
-                    else
+                    else if (soundObject.SoundFiles.Length > 0)
                     {//crossfade new sound in (and we must update music source properties too as they were not updated above)
 						// Same track requested again: the clip is restarted from 0 only if it was
 						// swapped or stopped. The fade to the current volume happens in the lower
