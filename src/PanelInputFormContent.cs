@@ -200,16 +200,16 @@ public class PanelInputFormContent : MonoBehaviour	{
 				int ordinalNum = mServiceResponse["Questions"][i]["Ordinal"].AsInt;
 				if(ordinalNum == 1) {
 					// name
-					mServiceResponse["Questions"][i]["Answer"] = mNameInput.text != DEFAULT_QUESTION_TXT ? mNameInput.text : "";
+					mServiceResponse["Questions"][i]["Answer"] = answerText(mNameInput);
 				} else if(ordinalNum == 2) {
 					// email
-					mServiceResponse["Questions"][i]["Answer"] = mEmailInput.text != DEFAULT_QUESTION_TXT ? mEmailInput.text : "";
+					mServiceResponse["Questions"][i]["Answer"] = answerText(mEmailInput);
 				} else if(ordinalNum == 3) {
 					// question1
-					mServiceResponse["Questions"][i]["Answer"] = mQuestionInput1.text != DEFAULT_QUESTION_TXT ? mQuestionInput1.text : "";
+					mServiceResponse["Questions"][i]["Answer"] = answerText(mQuestionInput1);
 				} else if(ordinalNum == 4) {
 					// question2
-					mServiceResponse["Questions"][i]["Answer"] = mQuestionInput2.text != DEFAULT_QUESTION_TXT ? mQuestionInput2.text : "";
+					mServiceResponse["Questions"][i]["Answer"] = answerText(mQuestionInput2);
 				} else {
 					Debug.LogWarning("A SERVICE RESPONSE NODE DOESN'T HAVE A CORRECT CODE");
 				}
@@ -220,6 +220,11 @@ public class PanelInputFormContent : MonoBehaviour	{
 			Debug.LogWarning("SOMEHOW YOU OPENED THIS WINDOW WITHOUT PROPER CODE SETUP. CHECK THE GAME DATA CONTROLLER");
 		}
 
+	}
+
+	// An input still holding the placeholder prompt was never filled, so it answers empty.
+	private string answerText (UILabel _input) {
+		return _input.text != DEFAULT_QUESTION_TXT ? _input.text : "";
 	}
 
 
