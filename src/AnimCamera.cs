@@ -179,8 +179,8 @@ public class AnimCamera : MonoBehaviour {
 			if(mSelectedTruck.GetComponent<GarageTruckVO>().mIndex == SceneControllerGarage.instance.mSelectedTruckIndex){
 				// The offset is measured from the press point and added every frame. For example,
 				// a 200 px offset times 0.009 adds 1.8 degrees per frame.
-				float mDist = (mouseInputPos.x - mInitInputPos.x) * SPIN_DAMPEN_TIME;					
-				mCurRot += mDist;
+				float dist = (mouseInputPos.x - mInitInputPos.x) * SPIN_DAMPEN_TIME;					
+				mCurRot += dist;
 				
 				if(mConfineRot){
 					// With confinement on, yaw stays between mCamRot - 170 and mCamRot + 130.
@@ -192,8 +192,8 @@ public class AnimCamera : MonoBehaviour {
 					}
 				}
 				
-				Vector3 mRot = new Vector3(transform.localRotation.x, mCurRot, transform.localRotation.z);
-				transform.localRotation = Quaternion.Euler(mRot);
+				Vector3 rot = new Vector3(transform.localRotation.x, mCurRot, transform.localRotation.z);
+				transform.localRotation = Quaternion.Euler(rot);
 			}
 		}
 	}
@@ -205,20 +205,20 @@ public class AnimCamera : MonoBehaviour {
 	public void AnimToTruck(GameObject _truck){
 		SceneControllerGarage.instance.IntroCameraAnimStarted();
 		
-		int mIndex = 0;
-		int mNumMuitis = SceneControllerGarage.instance.mGarageTrucks.Count;
-		for(mIndex = 0; mIndex < mNumMuitis; mIndex++){
-			if(_truck == SceneControllerGarage.instance.mGarageTrucks[mIndex]){
+		int i = 0;
+		int truckCount = SceneControllerGarage.instance.mGarageTrucks.Count;
+		for(i = 0; i < truckCount; i++){
+			if(_truck == SceneControllerGarage.instance.mGarageTrucks[i]){
 				
-				iTween.MoveTo (gameObject, iTween.Hash ("x", SceneControllerGarage.instance.mGarageTrucks [mIndex].GetComponent<GarageTruckVO> ().mLoc.x,
-					"y", SceneControllerGarage.instance.mGarageTrucks [mIndex].GetComponent<GarageTruckVO> ().mLoc.y,
-					"z", SceneControllerGarage.instance.mGarageTrucks [mIndex].GetComponent<GarageTruckVO> ().mLoc.z,
+				iTween.MoveTo (gameObject, iTween.Hash ("x", SceneControllerGarage.instance.mGarageTrucks [i].GetComponent<GarageTruckVO> ().mLoc.x,
+					"y", SceneControllerGarage.instance.mGarageTrucks [i].GetComponent<GarageTruckVO> ().mLoc.y,
+					"z", SceneControllerGarage.instance.mGarageTrucks [i].GetComponent<GarageTruckVO> ().mLoc.z,
 					"islocal", true,
 					"time", CAM_TRANS_TIME,
 					"easetype", iTween.EaseType.easeInOutSine,
 					"oncomplete", "truckSwitchComplete"));
 				
-				iTween.RotateTo (gameObject, iTween.Hash ("rotation", new Vector3 (0, SceneControllerGarage.instance.mGarageTrucks [mIndex].GetComponent<GarageTruckVO> ().mCamRot, 0), 
+				iTween.RotateTo (gameObject, iTween.Hash ("rotation", new Vector3 (0, SceneControllerGarage.instance.mGarageTrucks [i].GetComponent<GarageTruckVO> ().mCamRot, 0), 
 					"islocal", true,
 					"time", CAM_TRANS_TIME * 0.9f,
 					"easetype", iTween.EaseType.easeInOutSine));

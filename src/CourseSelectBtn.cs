@@ -32,17 +32,17 @@ public class CourseSelectBtn : MonoBehaviour {
 
 		mAchievedStarCount 	= 0;
 
-		int mHeaderIndex 	= 0;
-		int mHeaderCount 	= GameDataController.instance.GetCourseData(_btnIndex).mLevelVOList.Count;
-		int mStarIndex 		= 0;
-		int mStarCount 		= 0;
+		int levelIndex 	= 0;
+		int levelCount 	= GameDataController.instance.GetCourseData(_btnIndex).mLevelVOList.Count;
+		int starIndex 		= 0;
+		int starCount 		= 0;
 		
-		for(mHeaderIndex = 0; mHeaderIndex < mHeaderCount; mHeaderIndex++){
-			UnlockedLevelVO unlockedLevel = GameDataController.instance.GetSavedLevelData(_btnIndex, mHeaderIndex);
+		for(levelIndex = 0; levelIndex < levelCount; levelIndex++){
+			UnlockedLevelVO unlockedLevel = GameDataController.instance.GetSavedLevelData(_btnIndex, levelIndex);
 			
-			mStarCount = unlockedLevel.unlockedObjectives.Count;
-			for(mStarIndex = 0; mStarIndex < mStarCount; mStarIndex++){
-				if(unlockedLevel.unlockedObjectives[mStarIndex].unlocked == 1){
+			starCount = unlockedLevel.unlockedObjectives.Count;
+			for(starIndex = 0; starIndex < starCount; starIndex++){
+				if(unlockedLevel.unlockedObjectives[starIndex].unlocked == 1){
 					mAchievedStarCount++;
 				}
 			}

@@ -10,8 +10,8 @@ public class CourseSelectBtns : MonoBehaviour {
 	public static CourseSelectBtns instance;
 	private static readonly bool		SHOW_TRACES				= true;	
 	
-	private UICenterOnChild mCenterOnChildScipt;
-	private UIPanel mPanelScipt;
+	private UICenterOnChild mCenterOnChildScript;
+	private UIPanel mPanelScript;
 	private GameObject mCourseBtnsDragObj;
 	private GameObject mPrevCenteredObj;
 
@@ -22,7 +22,7 @@ public class CourseSelectBtns : MonoBehaviour {
 	private void Start(){
 		instance = this;
 		mCourseBtnsDragObj = GameObject.Find("CourseBtnsDrag");
-		mCenterOnChildScipt = mCourseBtnsDragObj.GetComponent<UICenterOnChild>();
+		mCenterOnChildScript = mCourseBtnsDragObj.GetComponent<UICenterOnChild>();
 	}
 
 	public void Init(){
@@ -35,19 +35,19 @@ public class CourseSelectBtns : MonoBehaviour {
 	
 	private void Update(){
 		// Acts only when the centred button changes, not on every frame it stays centred.
-		if ((mCenterOnChildScipt.centeredObject != null) && (mCenterOnChildScipt.centeredObject != mPrevCenteredObj)){
-			int mIndex = 0;
-			int mCount = PanelCourseLevelSelect.instance.mCourseBtnsToScroll.Count;
+		if ((mCenterOnChildScript.centeredObject != null) && (mCenterOnChildScript.centeredObject != mPrevCenteredObj)){
+			int i = 0;
+			int count = PanelCourseLevelSelect.instance.mCourseBtnsToScroll.Count;
 			
-			for(mIndex = 0; mIndex < mCount; mIndex ++){
+			for(i = 0; i < count; i ++){
 				// Matches by name, so each scroll button must be named "CourseBtn" followed by its
 				// mBtnId.
-				if("CourseBtn" + mCenterOnChildScipt.centeredObject.GetComponent<CourseSelectBtn>().mBtnId == PanelCourseLevelSelect.instance.mCourseBtnsToScroll[mIndex].gameObject.name) {
-					PanelCourseLevelSelect.instance.AnimPanelToIndex(mIndex, true);	
+				if("CourseBtn" + mCenterOnChildScript.centeredObject.GetComponent<CourseSelectBtn>().mBtnId == PanelCourseLevelSelect.instance.mCourseBtnsToScroll[i].gameObject.name) {
+					PanelCourseLevelSelect.instance.AnimPanelToIndex(i, true);	
 				}
 			}			
 			
-			mPrevCenteredObj = mCenterOnChildScipt.centeredObject;
+			mPrevCenteredObj = mCenterOnChildScript.centeredObject;
 		}
 	}
 
@@ -58,25 +58,25 @@ public class CourseSelectBtns : MonoBehaviour {
 	public void MoveDraggablePanel(int _newIndex){
 		mCourseBtnsDragObj.transform.localPosition = Vector3.zero;
 		
-		float mX = PanelCourseLevelSelect.instance.mCourseBtnSpacing * _newIndex;
+		float x = PanelCourseLevelSelect.instance.mCourseBtnSpacing * _newIndex;
 		if(_newIndex > PanelCourseLevelSelect.instance.mCurrentPanelIndex){
-			mX *= -1;
+			x *= -1;
 		}
 		
-		Vector2 mNewRelativePos = new Vector2(0, 0.5f);
+		Vector2 newRelativePos = new Vector2(0, 0.5f);
 		// Reset anchors exist only for indices 0 to 2. Any other index logs a warning and keeps x
 		// at 0.
 		switch(_newIndex){
 				case(0):
-					mNewRelativePos.x = 0.165f;
+					newRelativePos.x = 0.165f;
 				break;
 
 				case(1):
-					mNewRelativePos.x = 0.505f;
+					newRelativePos.x = 0.505f;
 				break;
 
 				case(2):
-					mNewRelativePos.x = 0.846f;
+					newRelativePos.x = 0.846f;
 				break;
 
 				default:
@@ -84,8 +84,8 @@ public class CourseSelectBtns : MonoBehaviour {
 				break;
 		}
 
-		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().relativePositionOnReset = mNewRelativePos;
-		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().MoveRelative(new Vector3(mX, mCourseBtnsDragObj.transform.localPosition.y, mCourseBtnsDragObj.transform.localPosition.z));
+		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().relativePositionOnReset = newRelativePos;
+		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().MoveRelative(new Vector3(x, mCourseBtnsDragObj.transform.localPosition.y, mCourseBtnsDragObj.transform.localPosition.z));
 		mCourseBtnsDragObj.GetComponent<UIDraggablePanel>().repositionClipping = true;
 	}
 

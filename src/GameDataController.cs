@@ -247,7 +247,7 @@ public class GameDataController : MonoBehaviour
 		// Setting this writes the save file at once.
 		set
 		{	
-			SaveUserTotorialStatus(value);
+			SaveUserTutorialStatus(value);
 		}
 	}
 	public int ShowUnlockedTruckMessage
@@ -1016,7 +1016,7 @@ public class GameDataController : MonoBehaviour
 		mUserProgressXML.UserData.inputFormCompleted = _value;
 		WriteProgressXML ();
 	}
-	public void SaveUserTotorialStatus(int _value)
+	public void SaveUserTutorialStatus(int _value)
 	{
 		mUserProgressXML.UserData.tutorialCompleted = _value;
 		WriteProgressXML ();
@@ -1197,22 +1197,22 @@ public class GameDataController : MonoBehaviour
 
         int index = 0;
         int length = mUserProgressXML.UnlockedTrucks.Count;
-        UnlockedTruckVO savedLVO = null;
+        UnlockedTruckVO savedTVO = null;
 
         for (index = 0; index < length; index++)
         {
             if (mUserProgressXML.UnlockedTrucks[index].truckId == _truckId)
             {
-                savedLVO = mUserProgressXML.UnlockedTrucks[index];
+                savedTVO = mUserProgressXML.UnlockedTrucks[index];
             }
         }
 
-        if (savedLVO == null)
+        if (savedTVO == null)
         {
             Debug.LogWarning("CANNOT GET SAVED TRUCK DATA, CHECK THE XML FOR ERRORS");
         }
 
-        return savedLVO;
+        return savedTVO;
     }
 
     /// <summary>

@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class LevelPickUp : MonoBehaviour {
 	//delegates/event handlers
-	public delegate void IncremementPickUpObjective(Vector3 _pickUpPoint);
-	public static event IncremementPickUpObjective OnIncremementPickUpObjective;
+	public delegate void IncrementPickUpObjective(Vector3 _pickUpPoint);
+	public static event IncrementPickUpObjective OnIncrementPickUpObjective;
 	
 	private GameObject mEmitter;
 	
@@ -37,7 +37,7 @@ public class LevelPickUp : MonoBehaviour {
 			gameObject.SetActive(false);
 
 			//tell the finish controller or the game scene controller to increment the pickups
-			if(OnIncremementPickUpObjective != null) OnIncremementPickUpObjective(transform.position);
+			if(OnIncrementPickUpObjective != null) OnIncrementPickUpObjective(transform.position);
 
 			//trigger an emitter that displays a puff of smoke - implying the boost has been used
 			mEmitter = (GameObject)Object.Instantiate(Resources.Load("emitters/concreteBagPuff"));

@@ -37,29 +37,29 @@ public class LevelSelectBtn : MonoBehaviour {
 		mObj1StarActive.gameObject.SetActive(false);
 		mObj2StarActive.gameObject.SetActive(false);
 
-		LevelVO mLevelsVO 		= GameDataController.instance.GetCourseData(mCourseId).mLevelVOList[mBtnId];
-		UnlockedLevelVO mLevel 	= GameDataController.instance.GetSavedLevelData(mCourseId, mBtnId);
+		LevelVO levelVO 		= GameDataController.instance.GetCourseData(mCourseId).mLevelVOList[mBtnId];
+		UnlockedLevelVO savedLevel 	= GameDataController.instance.GetSavedLevelData(mCourseId, mBtnId);
 
-		int mObjIndex = 0;
-		if(mLevel.unlockedObjectives[mObjIndex].unlocked == 1){
-			mCashEarned += mLevelsVO.mLevelObjectiveVOList[mObjIndex].cashValue;
+		int objIndex = 0;
+		if(savedLevel.unlockedObjectives[objIndex].unlocked == 1){
+			mCashEarned += levelVO.mLevelObjectiveVOList[objIndex].cashValue;
 			mObj0StarActive.gameObject.SetActive(true);
 		}
-		mObjIndex ++;
+		objIndex ++;
 
-		if(mLevel.unlockedObjectives[mObjIndex].unlocked == 1){
-			mCashEarned += mLevelsVO.mLevelObjectiveVOList[mObjIndex].cashValue;
+		if(savedLevel.unlockedObjectives[objIndex].unlocked == 1){
+			mCashEarned += levelVO.mLevelObjectiveVOList[objIndex].cashValue;
 			mObj1StarActive.gameObject.SetActive(true);
 		}
-		mObjIndex ++;
+		objIndex ++;
 
-		if(mLevel.unlockedObjectives[mObjIndex].unlocked == 1){
-			mCashEarned += mLevelsVO.mLevelObjectiveVOList[mObjIndex].cashValue;
+		if(savedLevel.unlockedObjectives[objIndex].unlocked == 1){
+			mCashEarned += levelVO.mLevelObjectiveVOList[objIndex].cashValue;
 			mObj2StarActive.gameObject.SetActive(true);
 		}
 
 		// A locked level keeps its fill and tape shown and refuses clicks.
-		if(mLevel.unlocked == 1){
+		if(savedLevel.unlocked == 1){
 			mLockedFill.gameObject.SetActive(false);
 			mLockedTape.gameObject.SetActive(false);
 		}else{

@@ -98,7 +98,7 @@ public class PanelPause : MonoBehaviour {
 			
 			if(savedlevelVO.unlockedObjectives[ctr].unlocked == 1)  {
 				tempSprite.color = new Color(tempSprite.color.r, tempSprite.color.g, tempSprite.color.b, 1.0f);
-				initBLinkLoop(mObjective0StarBlink);
+				initBlinkLoop(mObjective0StarBlink);
 			}
 			
 			ctr++;
@@ -108,7 +108,7 @@ public class PanelPause : MonoBehaviour {
 			
 			if(savedlevelVO.unlockedObjectives[ctr].unlocked == 1)  {
 				tempSprite.color = new Color(tempSprite.color.r, tempSprite.color.g, tempSprite.color.b, 1.0f);
-				initBLinkLoop(mObjective1StarBlink);
+				initBlinkLoop(mObjective1StarBlink);
 			}
 			
 			ctr++;
@@ -118,7 +118,7 @@ public class PanelPause : MonoBehaviour {
 			
 			if(savedlevelVO.unlockedObjectives[ctr].unlocked == 1)  {
 				tempSprite.color = new Color(tempSprite.color.r, tempSprite.color.g, tempSprite.color.b, 1.0f);
-				initBLinkLoop(mObjective2StarBlink);
+				initBlinkLoop(mObjective2StarBlink);
 			}
 			
 			// Everything starts invisible so the fade-in in AnimIn begins at zero.
@@ -132,7 +132,7 @@ public class PanelPause : MonoBehaviour {
 			mResumeBtn.GetComponent<UIPanel>().alpha = 0.0f;
 		}
 		
-		private void initBLinkLoop( GameObject _blinker )   {
+		private void initBlinkLoop( GameObject _blinker )   {
 			mInitBlinkTime += 0.25f;
 			
 			// The tween value is unused; this tween only acts as a timer that fires

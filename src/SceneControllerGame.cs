@@ -95,7 +95,7 @@ public class SceneControllerGame : MonoBehaviour
 		// Each subscription is paired with a removal in OnDisable, so a disabled or destroyed
 		// controller stops receiving these static events.
 		PanelTransition.OnTransPanelComplete += OnTransPanelComplete;
-		LevelPickUp.OnIncremementPickUpObjective += OnIncremementPickUpObjective;
+		LevelPickUp.OnIncrementPickUpObjective += OnIncrementPickUpObjective;
 		PanelPause.OnPausePanelComplete += OnPausePanelComplete;
 		ColliderHitTest.OnWheelCollisionTest += OnWheelCollisionTest;
 	}
@@ -103,7 +103,7 @@ public class SceneControllerGame : MonoBehaviour
 	void OnDisable()
 	{
 		PanelTransition.OnTransPanelComplete -= OnTransPanelComplete;
-		LevelPickUp.OnIncremementPickUpObjective -= OnIncremementPickUpObjective;
+		LevelPickUp.OnIncrementPickUpObjective -= OnIncrementPickUpObjective;
 		PanelPause.OnPausePanelComplete -= OnPausePanelComplete;
 		ColliderHitTest.OnWheelCollisionTest -= OnWheelCollisionTest;
 	}
@@ -351,7 +351,7 @@ public class SceneControllerGame : MonoBehaviour
 		}
 	}
 
-	public void OnIncremementPickUpObjective( Vector3 _pickUpPoint )
+	public void OnIncrementPickUpObjective( Vector3 _pickUpPoint )
 	{	
 		// Pickups after the finish are ignored.
 		if( mFinishedTrack )

@@ -257,7 +257,7 @@ public class SceneControllerGarage : MonoBehaviour
 		int activeCourse = GameDataController.instance.HighestUnlockedCourse;
 		int lastUnlockedLevel = -1;
 		int lastUnlockedObjective = -1;
-		bool showUnlockedBadgeOnmCourseSelectPanel = true;
+		bool showUnlockedBadgeOnCourseSelectPanel = true;
 
 		int i = 0;
 		int l = GameDataController.instance.GetCourseData(activeCourse).mLevelVOList.Count;
@@ -290,7 +290,7 @@ public class SceneControllerGarage : MonoBehaviour
 		
 		//if no objective of the level is unlocked yet, show unlocked badge on the course panel
 		if(lastUnlockedObjective > -1){
-			showUnlockedBadgeOnmCourseSelectPanel = false;
+			showUnlockedBadgeOnCourseSelectPanel = false;
 		}
 
 		//reset all badges
@@ -299,7 +299,7 @@ public class SceneControllerGarage : MonoBehaviour
 		int targetCourse = 0;
 		// With no objective yet in the newest level, the badge and panel point at the highest
 		// unlocked course; otherwise the panel returns to the course last played.
-		if(showUnlockedBadgeOnmCourseSelectPanel)
+		if(showUnlockedBadgeOnCourseSelectPanel)
 		{
 			targetCourse = GameDataController.instance.HighestUnlockedCourse;
 		}
@@ -311,7 +311,7 @@ public class SceneControllerGarage : MonoBehaviour
 		PanelCourseLevelSelect.instance.AnimPanelToIndex(targetCourse, false);
 		CourseSelectBtns.instance.MoveDraggablePanel(targetCourse);
 		
-		if(showUnlockedBadgeOnmCourseSelectPanel){
+		if(showUnlockedBadgeOnCourseSelectPanel){
 			CourseSelectBtns.instance.ShowHideUnlockedBadge(targetCourse);
 		}
 

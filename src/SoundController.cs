@@ -41,7 +41,7 @@ public class SoundController
     private static bool musicPlayingOnSource1 = false;//in order to overlap a sound we need to keep track of which source if playing this sound
 
     private static bool listenerVerified = false;//just so we can initialize once
-    private static bool sourcesVerifed = false;//just so we can initialize once
+    private static bool sourcesVerified = false;//just so we can initialize once
 
     /// <summary>
     /// Any active MonoBehaviour can serve as the host. It is only used to run delayed-play
@@ -145,7 +145,7 @@ public class SoundController
 			initVolumes();
 			
 			listenerVerified = verifyAudioListener();//_____________________________________________________________________  init verify
-			sourcesVerifed = verifyAudioSources();//_____________________________________________________________________  init verify
+			sourcesVerified = verifyAudioSources();//_____________________________________________________________________  init verify
 		}
 	}
 
@@ -217,7 +217,7 @@ public class SoundController
 
         musicPlayingOnSource1 = false;//false
         listenerVerified = false;//false
-        sourcesVerifed = false;//false
+        sourcesVerified = false;//false
     }
 	
 	/// <summary>
@@ -226,7 +226,7 @@ public class SoundController
 	/// </summary>
 	private static bool verifyAudioSources()
     {
-        bool areSourcedVerified = true;
+        bool areSourcesVerified = true;
 		if (sfxSource == null)//make sure we own an audio source
         {
             if (audioGameObject != null)
@@ -236,7 +236,7 @@ public class SoundController
 
             if (sfxSource == null)
             {
-                areSourcedVerified = false;
+                areSourcesVerified = false;
             }
         }
         if (musicSource1 == null)
@@ -248,7 +248,7 @@ public class SoundController
             
             if (musicSource1 == null)
             {
-                areSourcedVerified = false;
+                areSourcesVerified = false;
             }
         }
         if (musicSource1 != null && musicSource2 == null)
@@ -260,10 +260,10 @@ public class SoundController
 
             if (musicSource2 == null)
             {
-                areSourcedVerified = false;
+                areSourcesVerified = false;
             }
         }
-        return areSourcedVerified;
+        return areSourcesVerified;
     }
 
     #endregion
@@ -315,7 +315,7 @@ public class SoundController
     {
         init();
 		
-        if (listenerVerified && sourcesVerifed) 
+        if (listenerVerified && sourcesVerified) 
         {//we don't want to continue unless we have active audio sources
 			
 			// IDs missing from the map come back as an empty SFX group, so this is never null. An
