@@ -83,7 +83,7 @@ public class AnimCamera : MonoBehaviour {
 	private void camTransComplete(){
 		GarageTruckVO truckVO = SceneControllerGarage.instance.mGarageTrucks[SceneControllerGarage.instance.mSelectedTruckIndex].GetComponent<GarageTruckVO>();
 
-		transform.localPosition = new Vector3(truckVO.mLoc.x, truckVO.mLoc.y, truckVO.mLoc.z);
+		transform.localPosition = truckVO.mLoc;
 		transform.localRotation = Quaternion.Euler(new Vector3(0, truckVO.mCamRot, 0));
 		Camera.main.transform.localPosition = new Vector3(0, 1.1f, 14);
 		Camera.main.transform.localRotation = Quaternion.Euler(new Vector3(10, 180, 0));
@@ -110,9 +110,9 @@ public class AnimCamera : MonoBehaviour {
 			int layerMask = 1 << CONST.TRUCK_COL_LAYER;
 
 			if (Physics.Raycast(ray ,out raycastHit, 3000, layerMask)){	
-				switch(raycastHit.transform.gameObject.name.ToString()){
+				switch(raycastHit.transform.gameObject.name){
 					default:
-						Debug.Log("Hit detected on object " + raycastHit.transform.gameObject.name.ToString() + " at point " + raycastHit.point);
+						Debug.Log("Hit detected on object " + raycastHit.transform.gameObject.name + " at point " + raycastHit.point);
 						break;
 					case "Truck_mixer":
 					case "Truck_frontLoader":	

@@ -197,9 +197,7 @@ public class ArrayTools : Object {
 	}
 	
 	public static string joinArray(string[] _thisArray, string _delimiter = ","){
-		string result = string.Empty;
-		result = string.Join(_delimiter, _thisArray);
-		return result;
+		return string.Join(_delimiter, _thisArray);
 	}
 	
 	public static string joinArray(char[] _thisArray, string _delimiter = ","){
@@ -231,9 +229,7 @@ public class ArrayTools : Object {
 	}
 	
 	public static string joinArray(List<string> _thisArray, string _delimiter = ","){
-		string result = string.Empty;
-		result = string.Join(_delimiter, _thisArray.ToArray());
-		return result;
+		return string.Join(_delimiter, _thisArray.ToArray());
 	}
 	
 	public static string joinArray(bool[] _thisArray, string _delimiter = ","){

@@ -38,7 +38,7 @@ public class CTAObjectiveVO : MonoBehaviour
         mStarBlink.SetActive(false);
 
         GetComponent<UIPanel>().alpha = 0.0f;
-        mStarExpand.gameObject.GetComponent<UIPanel>().alpha = 0.0f;
+        mStarExpand.GetComponent<UIPanel>().alpha = 0.0f;
         UISprite lStarActive = mStarActive.GetComponent<UISprite>();
         lStarActive.color = new Color(lStarActive.color.r, lStarActive.color.g, lStarActive.color.b, 0.0f);
 

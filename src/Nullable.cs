@@ -8,6 +8,6 @@ public class Nullable
 {
 	public static implicit operator bool(Nullable Object)
 	{
-	   return (Object == null) ? false : true;
+	   return Object != null;
 	}
 }

@@ -200,8 +200,7 @@ public class PanelCTA : MonoBehaviour
 		// Random.Range with int arguments excludes the maximum, so the index is always valid; an
 		// empty mSponsorTextures list would make the lookup below throw.
 		mRandUIIndex = UnityEngine.Random.Range(0, mSponsorTextures.Count);
-		Texture2D sponsorTexture = mSponsorTextures[mRandUIIndex];
-		mPrimarySponsorLogo.GetComponent<UITexture>().mainTexture = sponsorTexture;
+		mPrimarySponsorLogo.GetComponent<UITexture>().mainTexture = mSponsorTextures[mRandUIIndex];
 		
 		
 		// This overwrites the sponsor index, so from here on mRandUIIndex refers to the message
@@ -338,9 +337,9 @@ public class PanelCTA : MonoBehaviour
 					int time = mLevelVO.mLevelObjectiveVOList[i].count;
 					
 					
-					float finalTargetTime_min = Mathf.Floor((float)(time / 60));
-					float finalTargetTime_sec = Mathf.Floor((float)(time % 60));
-					float finalTargetTime_msec = Mathf.Floor((float)(time * 10 % 10));
+					float finalTargetTime_min = Mathf.Floor(time / 60);
+					float finalTargetTime_sec = Mathf.Floor(time % 60);
+					float finalTargetTime_msec = Mathf.Floor(time * 10 % 10);
 					
 					
 					string finalTargeTimeString = string.Format("{0:00}:{1:00}.{2:0}",finalTargetTime_min,finalTargetTime_sec,finalTargetTime_msec)+"0";
@@ -684,9 +683,7 @@ public class PanelCTA : MonoBehaviour
 			
 			curActiveSprite.color = new Color(curActiveSprite.color.r, curActiveSprite.color.g, curActiveSprite.color.b, 1.0f);
 
-			GameObject expandStar = curObjective.mStarExpand;
-			
-			expandStar.GetComponent<ExpandStar>().AnimIn();
+			curObjective.mStarExpand.GetComponent<ExpandStar>().AnimIn();
 			
 			mStarAnimStepCount++;
 			if(mStarAnimStepCount <= mStarAnimSteps)

@@ -110,9 +110,7 @@ public class PanelGameHUD : MonoBehaviour {
 			float gameTimerFractions = Mathf.Floor(_gameTimer * 10.0f % 10.0f);
 			// Only tenths are measured, so the trailing "0" pads the display to two decimal
 			// places.
-			string gameTimerString = string.Format("{0:00}:{1:00}.{2:0}", gameTimerMinutes, gameTimerSeconds, gameTimerFractions) + "0";
-			
-			mRaceTimeLabel.text = gameTimerString;
+			mRaceTimeLabel.text = string.Format("{0:00}:{1:00}.{2:0}", gameTimerMinutes, gameTimerSeconds, gameTimerFractions) + "0";
 		}
 		
 		

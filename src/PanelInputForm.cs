@@ -163,9 +163,6 @@ public class PanelInputForm : MonoBehaviour
 		if(!mAnimIn){return;}
 		
 		mStopAskingBtn.GetComponent<UIPanel>().alpha = _currentValue;
-		mSubmitBtn.GetComponent<UIPanel>().alpha = _currentValue;
-		
-		mStopAskingBtn.GetComponent<UIPanel>().alpha = _currentValue;
 		// As the value goes from 1 to 0, the buttons fade and move from -420 to -440. The success
 		// message does the reverse and rises into view.
 		mStopAskingBtn.transform.localPosition = new Vector3(mStopAskingBtn.transform.localPosition.x, INIT_SUBMIT_Y_VAL - (mBtnLocDif * _currentValue), mStopAskingBtn.transform.localPosition.z);

@@ -50,9 +50,9 @@ public class PanelLockedTruck : MonoBehaviour {
 		// a newly unlocked truck; x is checked first if several are 1.
 		if(mMessageVec.x == 1) {
 			mLockedIcon.GetComponent<UISprite>().color = new Color(mLockedIcon.GetComponent<UISprite>().color.r,mLockedIcon.GetComponent<UISprite>().color.g , mLockedIcon.GetComponent<UISprite>().color.b , 1);
-			mCostLabel0.GetComponent<UILabel>().color = new Color(mCostLabel0.GetComponent<UILabel>().color.r, mCostLabel0.GetComponent<UILabel>().color.g , mCostLabel0.GetComponent<UILabel>().color.b , 1);
-			mCostLabel1.GetComponent<UILabel>().color = new Color(mCostLabel1.GetComponent<UILabel>().color.r, mCostLabel1.GetComponent<UILabel>().color.g , mCostLabel1.GetComponent<UILabel>().color.b , 1);
-			mCostLabel2.GetComponent<UILabel>().color = new Color(mCostLabel2.GetComponent<UILabel>().color.r, mCostLabel2.GetComponent<UILabel>().color.g , mCostLabel2.GetComponent<UILabel>().color.b , 1);
+			mCostLabel0.color = new Color(mCostLabel0.color.r, mCostLabel0.color.g , mCostLabel0.color.b , 1);
+			mCostLabel1.color = new Color(mCostLabel1.color.r, mCostLabel1.color.g , mCostLabel1.color.b , 1);
+			mCostLabel2.color = new Color(mCostLabel2.color.r, mCostLabel2.color.g , mCostLabel2.color.b , 1);
 
 			mCostLabel0.transform.localPosition = new Vector3(0, -60, 30);
 			mCostLabel1.transform.localPosition = new Vector3(0, -130, 30);
@@ -68,11 +68,11 @@ public class PanelLockedTruck : MonoBehaviour {
     		mCostLabel2.text = ("TO UNLOCK THIS TRUCK");
 		} else if(mMessageVec.y == 1) {
 			mLockedIcon.GetComponent<UISprite>().color = new Color(mLockedIcon.GetComponent<UISprite>().color.r,mLockedIcon.GetComponent<UISprite>().color.g , mLockedIcon.GetComponent<UISprite>().color.b , 1);
-			mCostLabel0.GetComponent<UILabel>().color = new Color(mCostLabel0.GetComponent<UILabel>().color.r, mCostLabel0.GetComponent<UILabel>().color.g , mCostLabel0.GetComponent<UILabel>().color.b , 1);
+			mCostLabel0.color = new Color(mCostLabel0.color.r, mCostLabel0.color.g , mCostLabel0.color.b , 1);
 			// Only the first label is used for the price message, so the other two are made
 			// transparent.
-			mCostLabel1.GetComponent<UILabel>().color = new Color(mCostLabel1.GetComponent<UILabel>().color.r, mCostLabel1.GetComponent<UILabel>().color.g , mCostLabel1.GetComponent<UILabel>().color.b , 0);
-			mCostLabel2.GetComponent<UILabel>().color = new Color(mCostLabel2.GetComponent<UILabel>().color.r, mCostLabel2.GetComponent<UILabel>().color.g , mCostLabel2.GetComponent<UILabel>().color.b , 0);
+			mCostLabel1.color = new Color(mCostLabel1.color.r, mCostLabel1.color.g , mCostLabel1.color.b , 0);
+			mCostLabel2.color = new Color(mCostLabel2.color.r, mCostLabel2.color.g , mCostLabel2.color.b , 0);
 
 			mCostLabel0.transform.localPosition = new Vector3(0, -60, 30);
 			mCostLabel1.transform.localPosition = new Vector3(0, -130, 30);
@@ -87,9 +87,9 @@ public class PanelLockedTruck : MonoBehaviour {
 
 		} else if(mMessageVec.z == 1) {
 			mLockedIcon.GetComponent<UISprite>().color = new Color(mLockedIcon.GetComponent<UISprite>().color.r,mLockedIcon.GetComponent<UISprite>().color.g , mLockedIcon.GetComponent<UISprite>().color.b , 0);
-			mCostLabel0.GetComponent<UILabel>().color = new Color(mCostLabel0.GetComponent<UILabel>().color.r, mCostLabel0.GetComponent<UILabel>().color.g , mCostLabel0.GetComponent<UILabel>().color.b , 1);
-			mCostLabel1.GetComponent<UILabel>().color = new Color(mCostLabel1.GetComponent<UILabel>().color.r, mCostLabel1.GetComponent<UILabel>().color.g , mCostLabel1.GetComponent<UILabel>().color.b , 1);
-			mCostLabel2.GetComponent<UILabel>().color = new Color(mCostLabel2.GetComponent<UILabel>().color.r, mCostLabel2.GetComponent<UILabel>().color.g , mCostLabel2.GetComponent<UILabel>().color.b , 1);
+			mCostLabel0.color = new Color(mCostLabel0.color.r, mCostLabel0.color.g , mCostLabel0.color.b , 1);
+			mCostLabel1.color = new Color(mCostLabel1.color.r, mCostLabel1.color.g , mCostLabel1.color.b , 1);
+			mCostLabel2.color = new Color(mCostLabel2.color.r, mCostLabel2.color.g , mCostLabel2.color.b , 1);
 
 			mCostLabel0.transform.localPosition = new Vector3(0, 220, 30);
 			mCostLabel1.transform.localPosition = new Vector3(0, 150, 30);

@@ -115,8 +115,7 @@ public class SoundController
             {
                 setIsMute(type, value);
             }
-            SoundMap.SoundID playingID = currentMusicTrackID;
-            playSoundID(playingID);
+            playSoundID(currentMusicTrackID);
         }
     }
     #region init and failsafe
@@ -212,12 +211,12 @@ public class SoundController
     /// </summary>
     public static void ResetVariables()
     {
-        isInit = false; //false
-        currentMusicTrackID = SoundMap.SoundID.NoMusic;//NoMusic
+        isInit = false;
+        currentMusicTrackID = SoundMap.SoundID.NoMusic;
 
-        musicPlayingOnSource1 = false;//false
-        listenerVerified = false;//false
-        sourcesVerified = false;//false
+        musicPlayingOnSource1 = false;
+        listenerVerified = false;
+        sourcesVerified = false;
     }
 	
 	/// <summary>
@@ -370,7 +369,7 @@ public class SoundController
 						// block, because the ID still matches.
 						randomIndex = Random.Range(0, soundObject.SoundFiles.Length);
 						soundFile = soundObject.SoundFiles[randomIndex];
-						relativeVolume = (float)soundObject.RelativeVolume[randomIndex];
+						relativeVolume = soundObject.RelativeVolume[randomIndex];
 						finalVolume = getVolume(soundObject.SoundType) * relativeVolume * _volume;
 
                         audioClip = getAudioClip(soundFile);
@@ -418,7 +417,7 @@ public class SoundController
 				soundFile = soundObject.SoundFiles[randomIndex];
 				// RelativeVolume is indexed in step with SoundFiles. addSound always appends to
 				// both, so their lengths match.
-				relativeVolume = (float)soundObject.RelativeVolume[randomIndex];
+				relativeVolume = soundObject.RelativeVolume[randomIndex];
 				finalVolume = getVolume(soundObject.SoundType) * relativeVolume * _volume;
                 audioClip = getAudioClip(soundFile);
                 // A missing resource is logged every time it is requested, because failed loads
@@ -490,15 +489,11 @@ public class SoundController
 		volume = new Dictionary <SoundMap.SoundType, float>();
 		isMute = new Dictionary <SoundMap.SoundType, bool>();
 		System.Array values = System.Enum.GetValues(typeof(SoundMap.SoundType));
-		int enumInt;
 		
 		foreach (SoundMap.SoundType type in values)
         {
-			enumInt = (int)type;
-			// values.GetValue(enumInt) gives back the same member only because SoundType values
-			// run 0, 1, 2 with no gaps.
-			volume[(SoundMap.SoundType)values.GetValue(enumInt)] = getVolume(type);
-			isMute[(SoundMap.SoundType)values.GetValue(enumInt)] = getIsMute(type);
+			volume[type] = getVolume(type);
+			isMute[type] = getIsMute(type);
         }
 	}
 	private static void setIsMute(SoundMap.SoundType _type, bool _isMute)
@@ -526,7 +521,7 @@ public class SoundController
         string key = "sndMute" + _type.ToString();
 		// Mute is stored as an int, with 1 meaning muted. Any other stored value reads as not
 		// muted.
-		return (PlayerPrefs.GetInt(key, 0) == 1) ? true : false;
+		return PlayerPrefs.GetInt(key, 0) == 1;
 	}
 	
 	private static void setVolume(SoundMap.SoundType _type, float _volume)
@@ -549,7 +544,7 @@ public class SoundController
 		}
 		string key = "sndVol" + _type.ToString();
 		// A category with no saved value plays at full volume, 1.
-		return (float) PlayerPrefs.GetFloat(key, 1f);
+		return PlayerPrefs.GetFloat(key, 1f);
 	}
 	#endregion
 	

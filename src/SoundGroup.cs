@@ -9,8 +9,8 @@ public class SoundGroup
 	
 	private static readonly bool SHOW_TRACES = false;//this turns on and off internal debugging traces
 	
-	private static readonly float DURATION_AUDIO_FADE_OUT = 0.5f;//0.5f
-	private static readonly float DURATION_AUDIO_FADE_IN = 2f;//2f
+	private static readonly float DURATION_AUDIO_FADE_OUT = 0.5f;
+	private static readonly float DURATION_AUDIO_FADE_IN = 2f;
 
 	
 	//_______________________________________Variables
@@ -49,7 +49,7 @@ public class SoundGroup
 		RelativeVolume = new float[0];//initalize relative voluem array
 		// Only MusicLoop groups loop by default. SoundMap may still set Loop explicitly
 		// afterwards.
-		Loop = (SoundType == SoundMap.SoundType.MusicLoop) ? true : false;
+		Loop = SoundType == SoundMap.SoundType.MusicLoop;
 		// Defaults are a 2 s fade-in and a 0.5 s fade-out. Individual groups can override them
 		// after construction.
 		DurationMusicFadeIn = DURATION_AUDIO_FADE_IN;

@@ -51,10 +51,6 @@ public class SoundMap
         SFX_TruckLandingOnCrate = 28,
         SFX_TruckSelected = 29,
 
-        /// <summary>
-        /// These values sit out of declaration order. The completeness check below needs the
-        /// numbers themselves to run from 0 to 36 with no gaps.
-        /// </summary>
         SFX_VOBadEvent = 34,
         SFX_VOGoodEvent = 35,
 
@@ -281,17 +277,12 @@ public class SoundMap
 			soundGroup.addSound("Sounds/SFX_LoopTruckEngineIdle", 0.5f);
 			soundGroups[soundGroup.SoundID] = soundGroup;			
 
-			// Enum.GetValues returns values sorted by number. Indexing by the numeric value works
-			// only while the IDs stay contiguous from 0; a gap would index the wrong member or
-			// past the end.
 			SoundID[] values = (SoundID[]) System.Enum.GetValues (typeof(SoundID));
-			int enumInt;
 			
 			foreach (SoundID type in values) {
-				enumInt = (int)type;
-				if (!soundGroups.ContainsKey(values[enumInt]))
+				if (!soundGroups.ContainsKey(type))
                 {
-					Debug.LogWarning("Do not have sound defined for sound event " + values[enumInt].ToString());
+					Debug.LogWarning("Do not have sound defined for sound event " + type.ToString());
 				}
 			}
 		}		

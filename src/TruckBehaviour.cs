@@ -140,18 +140,18 @@ public class TruckBehaviour : MonoBehaviour
 		
 		// The middle axle is looked up only for trucks with more than two axles; with two axles
 		// its fields stay null, so every use of them is guarded by mAxelCount.
-		mChassisRB = mChassis.GetComponent<Rigidbody>().rigidbody;
-		mShocksFRB = mShocksF.GetComponent<Rigidbody>().rigidbody;
-		mShocksRRB = mShocksR.GetComponent<Rigidbody>().rigidbody;
-		mWheelsFRB = mWheelsF.GetComponent<Rigidbody>().rigidbody;
-		mWheelsRRB = mWheelsR.GetComponent<Rigidbody>().rigidbody;
+		mChassisRB = mChassis.GetComponent<Rigidbody>();
+		mShocksFRB = mShocksF.GetComponent<Rigidbody>();
+		mShocksRRB = mShocksR.GetComponent<Rigidbody>();
+		mWheelsFRB = mWheelsF.GetComponent<Rigidbody>();
+		mWheelsRRB = mWheelsR.GetComponent<Rigidbody>();
 		
 		if (mConfigVO.mAxelCount > 2)
 		{
 			mShocksM = GameObject.Find("ShocksM");
 			mWheelsM = GameObject.Find("WheelsM");
-			mShocksMRB = mShocksM.GetComponent<Rigidbody>().rigidbody;
-			mWheelsMRB = mWheelsM.GetComponent<Rigidbody>().rigidbody;
+			mShocksMRB = mShocksM.GetComponent<Rigidbody>();
+			mWheelsMRB = mWheelsM.GetComponent<Rigidbody>();
 			// Records shock x and wheel y local offsets so ResetToPos can rebuild the rig around
 			// the chassis; a missing middle axle is stored as 0.
 			mConfigVO.InitTruckConfig 

@@ -108,7 +108,6 @@ namespace UnityEngine
 		}
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value)
@@ -147,7 +146,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public AudioSource audio { get { return mGameObject.audio; } }
 		public Renderer renderer { get { return mGameObject.renderer; } }
-		public Rigidbody rigidbody { get { return mGameObject.rigidbody; } }
 		public void SendMessage(string methodName, object value = null) { mGameObject.SendMessage(methodName, value); }
 		public bool enabled
 		{
