@@ -114,9 +114,9 @@ public class AnimCamera : MonoBehaviour {
 					default:
 						Debug.Log("Hit detected on object " + raycastHit.transform.gameObject.name + " at point " + raycastHit.point);
 						break;
-					case "Truck_mixer":
-					case "Truck_frontLoader":	
-					case "Truck_volumetric":
+					case CONST.TRUCK_MIXER:
+					case CONST.TRUCK_FRONT_LOADER:	
+					case CONST.TRUCK_VOLUMETRIC:
 						if(!mSelectedTruck){
 							mSelectedTruck = raycastHit.transform.gameObject;	
 						}

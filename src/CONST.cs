@@ -4,7 +4,7 @@
 /// </summary>
 public class CONST {
 
-	// collision layers (RotateToTrack casts against layer 10, the track)
+	// collision layers
 	public const int TRUCK_COL_LAYER = 8;
 	public const int GROUND_COL_LAYER = 10;
 	public const int OBSTACLES_COL_LAYER = 11;

@@ -12,8 +12,8 @@ public class RotateToTrack : MonoBehaviour
         Vector3 backHitPos = Vector3.zero;
 
         bool success = true;
-        // Only colliders on layer 10 are hit.
-        int layerMask = 1 << 10;
+        // Only colliders on the ground layer are hit.
+        int layerMask = 1 << CONST.GROUND_COL_LAYER;
 
         RaycastHit hit = new RaycastHit();
         // Casts from 20 units above each end point, so the track is found even if that end has
