@@ -918,15 +918,15 @@ public class GameDataController : MonoBehaviour
         }
 
 		//create truck progress vo's
-		courseIndex = 0;
-		courseLength = mTruckVOs.Count;
+		int truckIndex = 0;
+		int truckCount = mTruckVOs.Count;
 
 		// The truck entries are added in truck index order; SaveTruckVO relies on the list
 		// position matching the truck id.
-		for (courseIndex = 0; courseIndex < courseLength; courseIndex++)
+		for (truckIndex = 0; truckIndex < truckCount; truckIndex++)
 		{
 			UnlockedTruckVO utvo = new UnlockedTruckVO ();
-            utvo.Reset (courseIndex, CONST.DEFAULT_SKIN_COUNT);
+            utvo.Reset (truckIndex, CONST.DEFAULT_SKIN_COUNT);
             mUserProgressXML.UnlockedTrucks.Add(utvo);
 		}
 
@@ -968,13 +968,13 @@ public class GameDataController : MonoBehaviour
 		}
 
 		//create truck progress vo's
-		courseIndex = 0;
-		courseLength = mTruckVOs.Count;
+		int truckIndex = 0;
+		int truckCount = mTruckVOs.Count;
 
-		for (courseIndex = 0; courseIndex < courseLength; courseIndex++)
+		for (truckIndex = 0; truckIndex < truckCount; truckIndex++)
 		{
 			UnlockedTruckVO utvo = new UnlockedTruckVO ();
-            utvo.Unlock (courseIndex, SceneControllerGarage.instance.mGarageTrucks[courseIndex].GetComponent<TruckSkinData>().mSkins.Count);
+            utvo.Unlock (truckIndex, SceneControllerGarage.instance.mGarageTrucks[truckIndex].GetComponent<TruckSkinData>().mSkins.Count);
             mUserProgressXML.UnlockedTrucks.Add(utvo);
 		}
 
