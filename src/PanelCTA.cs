@@ -342,9 +342,9 @@ public class PanelCTA : MonoBehaviour
 					float finalTargetTime_msec = Mathf.Floor(time * 10 % 10);
 					
 					
-					string finalTargeTimeString = string.Format("{0:00}:{1:00}.{2:0}",finalTargetTime_min,finalTargetTime_sec,finalTargetTime_msec)+"0";
+					string finalTargetTimeString = string.Format("{0:00}:{1:00}.{2:0}",finalTargetTime_min,finalTargetTime_sec,finalTargetTime_msec)+"0";
 					
-					mObjList[i].GetComponent<CTAObjectiveVO>().mLabel.text = string.Format(mLevelVO.mLevelObjectiveVOList[i].title, finalTargeTimeString);			// make sure to keep in synch with level select!
+					mObjList[i].GetComponent<CTAObjectiveVO>().mLabel.text = string.Format(mLevelVO.mLevelObjectiveVOList[i].title, finalTargetTimeString);			// make sure to keep in synch with level select!
 					break;
 				case 2:		///collect all trains
 					// This is an exact equality check, so a level with zero pickups counts as

@@ -421,10 +421,10 @@ public class TruckBehaviour : MonoBehaviour
 		{
 			// Spawns loose wheel copies at the front and rear wheels; needs mDroppedWheel from
 			// Init.
-			GameObject lDrpWhlFWhlObj = (GameObject)Instantiate(mDroppedWheel, mWheelsF.transform.position, Quaternion.Euler(Vector3.zero));
-			GameObject lDrpWhlRWhlObj = (GameObject)Instantiate(mDroppedWheel, mWheelsR.transform.position, Quaternion.Euler(Vector3.zero));
-			lDrpWhlFWhlObj.transform.parent = mDroppedWheelContainer.transform;
-			lDrpWhlRWhlObj.transform.parent = mDroppedWheelContainer.transform;
+			GameObject lDroppedWheelFObj = (GameObject)Instantiate(mDroppedWheel, mWheelsF.transform.position, Quaternion.Euler(Vector3.zero));
+			GameObject lDroppedWheelRObj = (GameObject)Instantiate(mDroppedWheel, mWheelsR.transform.position, Quaternion.Euler(Vector3.zero));
+			lDroppedWheelFObj.transform.parent = mDroppedWheelContainer.transform;
+			lDroppedWheelRObj.transform.parent = mDroppedWheelContainer.transform;
 		}
 	}
 	
