@@ -27,8 +27,6 @@ public class GameDataController : MonoBehaviour
 	private int mShowUnlockedTruckMessage;
 	private int mHighestUnlockedCourse;
     private bool mGarageAnimComplete = true;
-    private int mMusicState = 1;
-    private int mSFXState = 1;
     private string mRawInputText = string.Empty;
     public Dictionary<int, CourseVO> mCourseVOs = new Dictionary<int, CourseVO>();
 	public Dictionary<int, TruckVO> mTruckVOs = new Dictionary<int, TruckVO>();
@@ -140,8 +138,6 @@ public class GameDataController : MonoBehaviour
             {
                 SoundController.IsMuteMusic = true;
             }
-
-            mMusicState = value;
         }
     }
 
@@ -162,8 +158,6 @@ public class GameDataController : MonoBehaviour
             {
                 SoundController.IsMuteSfx = true;
             }
-
-            mSFXState = value;
         }
     }
 
